@@ -87,11 +87,11 @@ public class ASklAttr {
     private string getAllTypeIconStr(){
         string cstr = string.Empty;
         PhyType pt = GameMgr.tStrToEnum<PhyType>(sdr._phyType);
-        if(pt!=PhyType.none){
+        if(pt!=PhyType.None){
             cstr += SingletonMonoBehaviour<PlayerMgr>.Instance.tGetPhyTypeIconStr(pt);
         }
         ElmType et = GameMgr.tStrToEnum<ElmType>(sdr._elmType);
-        if(et!=ElmType.none){
+        if(et!=ElmType.None){
             cstr += SingletonMonoBehaviour<PlayerMgr>.Instance.tGetElmTypeIconStr(et);
         }
         return cstr;

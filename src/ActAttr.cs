@@ -196,8 +196,8 @@ public class ActAttr {
                             hitIconStr += "<#D6D>";
                         }
                         else{
-                            hitIconStr = phyType != PhyType.none ? tGetPhyTypeIconStr():string.Empty;
-                            hitIconStr += elmType != ElmType.none ? tGetElmTypeIconStr():string.Empty;
+                            hitIconStr = phyType != PhyType.None ? tGetPhyTypeIconStr():string.Empty;
+                            hitIconStr += elmType != ElmType.None ? tGetElmTypeIconStr():string.Empty;
                         }
 
                         // MATK skills are checked against MDEF. Every other stat is checked

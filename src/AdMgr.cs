@@ -38,8 +38,8 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr> {
 	#endregion
 
 	#region Public Properties
-	public IObservable<Unit> OnVideoRewarded { get { return videoRewardedSbj; } }
-	public IObservable<Unit> OnInterRewarded { get { return interRewardedSbj; } }
+	public UniRx.IObservable<Unit> OnVideoRewarded { get { return videoRewardedSbj; } }
+	public UniRx.IObservable<Unit> OnInterRewarded { get { return interRewardedSbj; } }
 	/// <summary>
 	/// Throws if read before Start has assigned rewardBasedVideo, unlike InterAdIsReady which
 	/// checks for null.

@@ -7,23 +7,6 @@ using UniRx.Triggers;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public enum SfxType{
-    BtnClick,
-    Recover,
-    Power,
-    Getjewel,
-    Damage,
-    Power_Shotgun,
-    Power_Micro,
-    Power_Bazooka,
-    Power_Missile,
-    Gameover,
-    AddingMenu,
-    Levelup_Ship,
-    Levelup_Item,
-    BossAppear
-}
-
 /// <summary>
 /// Plays one BGM track on bgmAS and sound effects on a pool of AudioSources, with volumes driven by
 /// sliders and persisted by SaveMgr.

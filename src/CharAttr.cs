@@ -388,7 +388,7 @@ public class CharAttr {
 				BuffAttr ba = new BuffAttr();
 				BuffType bufType = GameMgr.tStrToEnum<BuffType>(pSklList[i].sklTag);
 				int val = getPSklTierVal(i);
-				ba.setBuff(bufType, val, isActionBuff:true);
+				ba.setBuff(bufType, val, permanent:true);
 				buffList.Add(ba);
 			}
 		}

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-// We use the enum value as state. (get/set)
-public enum State {Wait, Init, Assend, Elapse, Action, End}
-
 [Serializable]
 public class FSMforBattle : StateMachine<State>
 {

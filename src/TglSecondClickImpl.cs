@@ -16,7 +16,7 @@ public class TglSecondClickImpl : MonoBehaviour, IPointerDownHandler, IPointerUp
         thisTgl = gameObject.GetComponent<Toggle>();
     }
 
-    public IObservable<bool> OnSecondClick
+    public UniRx.IObservable<bool> OnSecondClick
     {
         get {return secondClickSbj;}
     }

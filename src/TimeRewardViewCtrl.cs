@@ -24,6 +24,10 @@ public class TimeRewardViewCtrl : MonoBehaviour {
         });
     }
 
+    public void setView(string reward) {
+        labelTMP.SetText(reward);
+    }
+
     public void setView(string reward, int cost, string time) {
         crntCost = cost;
         labelTMP.SetText(reward);
