@@ -214,6 +214,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 
     public void mapBtnPressed(int stageID)
     {
+        crntStageID = stageID;
         StageDataRow sdr = StageData.Instance.GetRow(string.Format("dngn{0}_{1}", crntDngnID, crntStageID));
         // Hard and Extreme raise the shown enemy level by 25 or 50 and add 1 or 2 floors.
         int enmLv = sdr._stageLv + getExtraEnemyLv();

@@ -493,5 +493,6 @@ public class InvPnlCtrl : MonoBehaviour
 
     [ContextMenu("ResetInspector")] public void resetInspector()
     {
+        GameMgr.tSetAllChildToList(new List<Transform> { invBtnParent1, invBtnParent2 }, invBtns);
     }
 }

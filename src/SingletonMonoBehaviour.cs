@@ -9,7 +9,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            if (instance == null || instance.gameObject == null)
+            if (instance == null)
             {
                 instance = (T)FindObjectOfType(typeof(T));
                 if (instance == null)

@@ -33,6 +33,17 @@ namespace UnityEngine
             EngineLoop.behaviours.FirstOrDefault(b => !b.destroyed && type.IsInstanceOfType(b) && b.gameObject.activeInHierarchy);
 
         public override string ToString() => name;
+
+        /// <summary>As in Unity, a destroyed object equals null.</summary>
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = a is null || a.destroyed, bNull = b is null || b.destroyed;
+            return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
+        public override int GetHashCode() => base.GetHashCode();
     }
 
     public sealed class GameObject : Object

@@ -1,0 +1,245 @@
+// The start's scene: it does what the game's Unity scene would do, and no more. It creates one
+// object for each manager and panel, gives each list the children the code indexes, fills every
+// other empty reference with a blank placeholder, and then runs taps, calls and waits.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using CodeStage.AntiCheat.Detectors;
+using DG.Tweening;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public class Scene
+{
+    // The scene's managers and panels, in the order they are created.
+    static readonly Type[] sceneTypes = {
+        typeof(TimeCheatingDetector), typeof(GameMgr), typeof(SaveMgr), typeof(DBMgr), typeof(ViewMgr),
+        typeof(PlayerMgr), typeof(DngnMgr), typeof(BattleMgr), typeof(AudioMgr), typeof(AdMgr), typeof(IAPMgr),
+        typeof(EntityMgr), typeof(DebugMgr), typeof(MainPnlCtrl), typeof(IdleInfoPnlCtrl), typeof(HelpPnlCtrl),
+        typeof(DngnSelPnlCtrl), typeof(BattlePnlCtrl), typeof(BtlResultPnlCtrl), typeof(LootPnlCtrl),
+        typeof(SkipPnlCtrl), typeof(RareLootPnlCtrl), typeof(CharMenuPnlCtrl), typeof(CharPnlCtrl),
+        typeof(CharSelPnlCtrl), typeof(HirePnlCtrl), typeof(RebirthPnlCtrl), typeof(SklDesPnlCtrl),
+        typeof(ASklSelPnlCtrl), typeof(DismissPnlCtrl), typeof(InvMenuPnlCtrl), typeof(InvPnlCtrl),
+        typeof(IdentifyPnlCtrl), typeof(MultiSelPnlCtrl), typeof(CraftPnlCtrl), typeof(LaboMenuPnlCtrl),
+        typeof(IAPPnlCtrl), typeof(MiscMenuPnlCtrl), typeof(MenuPnlCtrl),
+    };
+
+    // Lists the scene fills directly: owner type, field, count.
+    static readonly (Type, string, int)[] lists = {
+        (typeof(BattlePnlCtrl), "enemyBtns", 6), (typeof(MainPnlCtrl), "timeRewardViews", 3),
+        (typeof(IdleInfoPnlCtrl), "idleRewardViews", 5), (typeof(LootPnlCtrl), "expView", 6),
+        (typeof(CharMenuPnlCtrl), "menuBtnTMPs", 4), (typeof(InvMenuPnlCtrl), "menuBtnTMPs", 4),
+        (typeof(CharPnlCtrl), "infoTMPList", 4), (typeof(CharPnlCtrl), "tabBtns", 6), (typeof(CharPnlCtrl), "tabPnls", 6),
+        (typeof(CharPnlCtrl), "basicStatsList", 7), (typeof(CharPnlCtrl), "battleStatsList", 11),
+        (typeof(CharPnlCtrl), "weaponMasteryStatsList", 8), (typeof(CharPnlCtrl), "classLvStatsList", 38),
+        (typeof(CharPnlCtrl), "otherStatsList", 4), (typeof(CharPnlCtrl), "eqpBtns", 6), (typeof(CharPnlCtrl), "lockBtns", 6),
+        (typeof(CharPnlCtrl), "removeBtns", 6), (typeof(CharPnlCtrl), "aSklEqpBtns", 1), (typeof(CharPnlCtrl), "pSklBtns", 8),
+        (typeof(CharPnlCtrl), "resistanceStatsParents", 1), (typeof(RebirthPnlCtrl), "balanceBtns", 3),
+        (typeof(LaboMenuPnlCtrl), "laboViews", 5), (typeof(LaboMenuPnlCtrl), "difLvBtns", 3),
+        (typeof(SkipPnlCtrl), "skipBtns", 4), (typeof(IAPPnlCtrl), "purchaseTMP", 5), (typeof(GameMgr), "langTgls", 2),
+        (typeof(AudioMgr), "bgms", 3), (typeof(AudioMgr), "sounds", 9), (typeof(AudioMgr), "soundASs", 4),
+        (typeof(DBMgr), "assetSpr", 120), (typeof(DBMgr), "charSpr", 32), (typeof(DBMgr), "enemySpr", 64),
+        (typeof(DBMgr), "bgSpr", 16), (typeof(DBMgr), "sklSpr", 64), (typeof(ViewMgr), "menuBGs", 4),
+    };
+
+    // Children under a panel's *Parent, which its ResetInspector gathers into a list.
+    static readonly (Type, string, Type, int)[] children = {
+        (typeof(BattlePnlCtrl), "vanguardBtnParent", typeof(BattleBtnCtrl), 3), (typeof(BattlePnlCtrl), "rearguardBtnParent", typeof(BattleBtnCtrl), 3),
+        (typeof(BtlResultPnlCtrl), "totalDmgViewParent", typeof(TotalDmgViewCtrl), 6), (typeof(BtlResultPnlCtrl), "expViewParent", typeof(TotalDmgViewCtrl), 6),
+        (typeof(CharMenuPnlCtrl), "vanguardBtnParent", typeof(CharBtnCtrl), 3), (typeof(CharMenuPnlCtrl), "rearguardBtnParent", typeof(CharBtnCtrl), 3),
+        (typeof(CharPnlCtrl), "resistanceStatsParents[0]", typeof(StatsViewCtrl), 11), (typeof(CharSelPnlCtrl), "charBtnParent", typeof(CharBtnCtrl), 6),
+        (typeof(HirePnlCtrl), "charBtnParent", typeof(CharBtnCtrl), 4), (typeof(HirePnlCtrl), "pSklBtnParent", typeof(SklBtnCtrl), 8),
+        (typeof(ASklSelPnlCtrl), "aSklSelBtnParent", typeof(ASklSelBtnCtrl), 8), (typeof(RebirthPnlCtrl), "classBtnParent", typeof(ClassBtnCtrl), 8),
+        (typeof(RebirthPnlCtrl), "inheritBtnParent", typeof(InheritBtnCtrl), 8), (typeof(InvMenuPnlCtrl), "eqpQtyViewParent", typeof(EqpQtyViewCtrl), 13),
+        (typeof(InvMenuPnlCtrl), "rarityQtyViewParent", typeof(EqpQtyViewCtrl), 6), (typeof(InvMenuPnlCtrl), "matQtyViewParent", typeof(EqpQtyViewCtrl), 8),
+        (typeof(InvPnlCtrl), "invBtnParent1", typeof(InvBtnCtrl), 5), (typeof(InvPnlCtrl), "invBtnParent2", typeof(InvBtnCtrl), 5),
+        (typeof(MultiSelPnlCtrl), "typeTglParent", typeof(Toggle), 13), (typeof(DebugMgr), "DebugBtnParent", typeof(DebugBtnCtrl), 5),
+        (typeof(DebugMgr), "TestBtnParent", typeof(DebugBtnCtrl), 5), (typeof(DngnSelPnlCtrl), "mapBtnParent", typeof(MapBtnCtrl), 12),
+        (typeof(CraftPnlCtrl), "craftBtnParent", typeof(InvBtnCtrl), 8), (typeof(MenuPnlCtrl), "btnParent", typeof(Button), 3),
+        (typeof(MenuPnlCtrl), "cgParent", typeof(CanvasGroup), 3),
+    };
+
+    static readonly string[] productIds = { "scratchtier01", "scratchtier04", "scratchtier08", "scratchtier40", "scratchtier56" };
+
+    public readonly Dictionary<Type, MonoBehaviour> objects = new Dictionary<Type, MonoBehaviour>();
+    /// <summary>Every text set on screen and every log line, in order.</summary>
+    public readonly List<string> output = new List<string>();
+    public Action<string> print;
+
+    public T get<T>() where T : MonoBehaviour => (T)objects[typeof(T)];
+
+    public Object sceneObject(Type t) => objects.TryGetValue(t, out var o) ? o : null;
+
+    /// <summary>Builds the scene on a fresh engine loop; the frames have not run yet.</summary>
+    public static Scene build(Action<string> print = null)
+    {
+        EngineLoop.reset();
+        DOTween.reset();
+        var scene = new Scene { print = print };
+        TMP_Text.textSet = t => scene.write(t.name + ": " + t.text);
+        Debug.logHandler = scene.write;
+        scene.create();
+        return scene;
+    }
+
+    void write(string line)
+    {
+        output.Add(line);
+        print?.Invoke(line);
+    }
+
+    void create()
+    {
+        foreach (var t in sceneTypes) objects[t] = (MonoBehaviour)new GameObject(t.Name).AddComponent(t);
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var popup = (Component)SceneFiller.blank(typeof(PopupTMPCtrl), prefabs.transform, "popupTMP", sceneObject);
+        get<EntityMgr>().popupTMPPrefab = popup.gameObject;
+        foreach (var o in objects.Values) SceneFiller.fill(o, sceneObject);
+
+        foreach (var (type, field, count) in lists) SceneFiller.fillList(objects[type], field, count, sceneObject);
+        foreach (var (type, path, childType, count) in children)
+        {
+            var parent = resolve(type.Name + "." + path);
+            SceneFiller.addChildren(parent is CanvasGroup cg ? cg.transform : (Transform)parent, childType, count, sceneObject);
+        }
+        foreach (var tgl in get<MultiSelPnlCtrl>().typeTglParent)
+        {
+            var bg = (Image)SceneFiller.blank(typeof(Image), (Transform)tgl, "Background", sceneObject);
+            SceneFiller.blank(typeof(Image), bg.transform, "Checkmark", sceneObject);
+        }
+        foreach (var o in objects.Values.ToArray()) SceneFiller.runContextMenu(o, "ResetInspector");
+
+        // The bottom bar's menus: main, character, inventory and Labo.
+        var view = get<ViewMgr>();
+        foreach (var t in new[] { typeof(MainPnlCtrl), typeof(CharMenuPnlCtrl), typeof(InvMenuPnlCtrl), typeof(LaboMenuPnlCtrl) })
+            view.menuCGs.Add(objects[t].gameObject.AddComponent<CanvasGroup>());
+
+        // The title takes a tap once the game has loaded (its raycasts turn on) and goes away.
+        var title = get<GameMgr>().titlePnl;
+        title.blocksRaycasts = false;
+        title.gameObject.AddComponent<Button>().onClick.AddListener(() => { if (title.blocksRaycasts) title.gameObject.SetActive(false); });
+
+        // The codeless purchase buttons of the store panel, wired to IAPMgr as the inspector would.
+        var iap = get<IAPMgr>();
+        foreach (var id in productIds)
+        {
+            var b = new GameObject(id).AddComponent<IAPButton>();
+            b.transform.SetParent(get<IAPPnlCtrl>().transform);
+            b.productId = id;
+            b.onPurchaseComplete.AddListener(iap.OnPurchaseComplete);
+            b.onPurchaseFailed.AddListener(iap.OnPurchaseFailed);
+        }
+    }
+
+    /// <summary>Runs frames until the game shows "Tap to Start".</summary>
+    public void start()
+    {
+        for (int i = 0; i < 300 && !get<GameMgr>().isLoaded.Value; i++) EngineLoop.runFrame();
+        EngineLoop.runFrame();
+    }
+
+    public void wait(float seconds) => EngineLoop.step(seconds);
+
+    /// <summary>Resolves a path such as "CharPnlCtrl.eqpBtns[0]" or "MainPnlCtrl.timeRewardViews[1].rewardBtn".
+    /// Its first part is a scene object's type, or the name of any object in the scene.</summary>
+    public object resolve(string path)
+    {
+        var parts = path.Split('.');
+        object cur = objects.Values.FirstOrDefault(o => o.GetType().Name == parts[0]) ?? (object)findByName(parts[0]);
+        foreach (var part in parts.Skip(1))
+        {
+            if (cur == null) return null;
+            var name = part; int index = -1;
+            int b = part.IndexOf('[');
+            if (b >= 0) { name = part.Substring(0, b); index = int.Parse(part.Substring(b + 1, part.Length - b - 2)); }
+            var t = cur.GetType();
+            var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
+            var p = f == null ? t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+            if (f == null && p == null) return null;
+            cur = f != null ? f.GetValue(cur) : p.GetValue(cur);
+            if (index >= 0) cur = cur is IList l && index < l.Count ? l[index] : null;
+        }
+        return cur;
+    }
+
+    GameObject findByName(string name)
+    {
+        var todo = new Stack<Transform>(objects.Values.Select(o => o.transform));
+        while (todo.Count > 0)
+        {
+            var t = todo.Pop();
+            if (t.name == name) return t.gameObject;
+            foreach (Transform c in t) todo.Push(c);
+        }
+        return null;
+    }
+
+    /// <summary>Runs one line: a tap ("MainPnlCtrl.fastSearchBtn"), a typed or slid value
+    /// ("CharPnlCtrl.nameInput Bob", "AudioMgr.bgmSlider 0.3"), a call of a public method
+    /// ("ViewMgr.showMenu 1 true") or "wait 30". Then one frame passes.</summary>
+    public void exec(string line)
+    {
+        line = line.Trim();
+        if (line == "" || line.StartsWith("#")) return;
+        write("> " + line);
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words[0] == "wait")
+        {
+            wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+            return;
+        }
+        var target = resolve(words[0]);
+        if (target == null && !call(words))
+        {
+            write("? nothing called " + words[0]);
+            return;
+        }
+        if (target != null) act(target, words.Skip(1).ToArray());
+        EngineLoop.runFrame();
+    }
+
+    void act(object target, string[] args)
+    {
+        var go = target is GameObject g ? g : (target as Component)?.gameObject;
+        if (go == null) { write("? not an object in the scene"); return; }
+        if (args.Length > 0 && target is TMP_InputField input) { input.type(string.Join(" ", args)); return; }
+        if (args.Length > 0 && target is Slider slider)
+        {
+            slider.value = float.Parse(args[0], CultureInfo.InvariantCulture);
+            ExecuteEvents.tap(go);
+            return;
+        }
+        if (target is Selectable s && !s.interactable || !ExecuteEvents.tap(go)) write("? " + go.name + " does not take a tap now");
+    }
+
+    bool call(string[] words)
+    {
+        int dot = words[0].LastIndexOf('.');
+        if (dot < 0) return false;
+        var owner = resolve(words[0].Substring(0, dot));
+        var name = words[0].Substring(dot + 1);
+        var args = words.Skip(1).ToArray();
+        var m = owner?.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            .FirstOrDefault(x => x.Name == name && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length);
+        if (m == null) return false;
+        var ps = m.GetParameters();
+        var values = ps.Select((p, i) => i < args.Length ? convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+        EngineLoop.guard(() => m.Invoke(owner, values));
+        return true;
+    }
+
+    static object convert(string s, Type t)
+    {
+        if (t.IsEnum) return Enum.Parse(t, s);
+        if (t == typeof(string)) return s;
+        return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+    }
+}

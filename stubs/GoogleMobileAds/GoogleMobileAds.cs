@@ -1,0 +1,73 @@
+// Stand-in for Google Mobile Ads (AdMob, GoogleMobileAds.Api): ads load at once, and Show plays at once and reports the ad as rewarded and closed.
+using System;
+
+#pragma warning disable CS0067 // the failure and leave events are never raised: loading never fails
+
+namespace GoogleMobileAds.Api {
+	public static class MobileAds {
+		public static void Initialize(string appId) { }
+	}
+
+	public class AdRequest {
+		public class Builder {
+			public Builder AddTestDevice(string deviceId) { return this; }
+			public AdRequest Build() { return new AdRequest(); }
+		}
+	}
+
+	public class AdSize {
+		public static readonly AdSize Banner = new AdSize();
+	}
+
+	public enum AdPosition { Top, Bottom }
+
+	public class AdFailedToLoadEventArgs : EventArgs { }
+
+	public class Reward : EventArgs { }
+
+	public class BannerView {
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+		public void LoadAd(AdRequest request) { }
+		public void Show() { }
+		public void Hide() { }
+	}
+
+	/// <summary>One instance shows once per load; Show closes it at once.</summary>
+	public class InterstitialAd {
+		bool isLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+		public InterstitialAd(string adUnitId) { }
+		public void LoadAd(AdRequest request) { isLoaded = true; }
+		public bool IsLoaded() { return isLoaded; }
+		public void Destroy() { isLoaded = false; }
+
+		public void Show() {
+			if (!isLoaded) return;
+			isLoaded = false;
+			OnAdClosed?.Invoke(this, EventArgs.Empty);
+		}
+	}
+
+	/// <summary>Shared by the whole app, as in the SDK; Show rewards and then closes at once.</summary>
+	public class RewardBasedVideoAd {
+		public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
+		bool isLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<Reward> OnAdRewarded;
+		public event EventHandler<EventArgs> OnAdClosed;
+
+		RewardBasedVideoAd() { }
+		public void LoadAd(AdRequest request, string adUnitId) { isLoaded = true; }
+		public bool IsLoaded() { return isLoaded; }
+
+		public void Show() {
+			if (!isLoaded) return;
+			isLoaded = false;
+			OnAdRewarded?.Invoke(this, new Reward());
+			OnAdClosed?.Invoke(this, EventArgs.Empty);
+		}
+	}
+}
