@@ -29,7 +29,7 @@ namespace Google2u
 			add("HolyBlade", "8", "聖剣|Holy Blade", "正面の敵をまとめて斬る|Cuts every foe in reach", "8", "Damage", "PATK", "FaceRow", "Foe", "", "", "Slash", "None", "0", "1", "200", "10");
 			add("Defend", "9", "防御|Defend", "自分の列の防御を上げる|Raises the guard of your row", "9", "Buff", "BUFF", "MyRow", "Friend", "GuardUp", "3", "None", "None", "0", "1", "0", "8");
 			add("IronWall", "10", "鉄壁|Iron Wall", "味方全体の防御を上げる|Raises the guard of all allies", "10", "Buff", "BUFF", "All", "Friend", "GuardUp", "3", "None", "None", "0", "1", "0", "10");
-			add("Execute", "0", "処刑|Execute", "弱った敵を即死させることがある|May slay a weakened foe", "0", "Damage", "PATK", "LowHP", "Foe", "InstantKill", "10", "Slash", "None", "0", "1", "150", "10");
+			add("Execute", "11", "処刑|Execute", "弱った敵を即死させることがある|May slay a weakened foe", "11", "Damage", "PATK", "LowHP", "Foe", "InstantKill", "10", "Slash", "None", "0", "1", "150", "10");
 			add("Fortress", "12", "要塞|Fortress", "味方全体の防御と回避を上げる|Raises guard and evasion of all allies", "12", "Buff", "BUFF", "All", "Friend", "GuardUp|EvaUp", "3,3", "None", "None", "0", "1", "0", "12");
 			add("AegisStrike", "13", "守護の一撃|Aegis Strike", "正面の敵を打ち気絶させる|Stuns every foe in reach", "13", "Damage", "PATK", "FaceRow", "Foe", "Stun", "2", "Strike", "None", "0", "1", "180", "10");
 			add("PoisonEdge", "14", "毒刃|Poison Edge", "毒を与える|Poisons the foe", "14", "Damage", "PATK", "FaceRandom", "Foe", "Poison", "4", "Thrust", "None", "0", "1", "130", "8");

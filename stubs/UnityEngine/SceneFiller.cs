@@ -30,6 +30,10 @@ namespace UnityEngine
                     for (int i = 0; i < arr.Length; i++)
                         if (arr.GetValue(i) == null) arr.SetValue(blank(t.GetElementType(), c.transform, $"{c.name}.{f.Name}[{i}]", sceneObject), i);
                 }
+                else if (v == null && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0]))
+                {
+                    f.SetValue(c, Activator.CreateInstance(t));
+                }
                 else if (v is IList list && t.IsGenericType && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0]))
                 {
                     for (int i = 0; i < list.Count; i++)
