@@ -1,0 +1,39 @@
+using System.Linq;
+using Xunit;
+
+public class StartTests : GameTest
+{
+    [Fact]
+    public void newGameShowsTapToStartAndHelpThenSecondStartLoadsTheSave()
+    {
+        scene = Scene.build();
+        scene.start();
+        Assert.Equal("Tap to Start", text("GameMgr.loadingTMP"));
+        Assert.Equal(lang("tutorial0"), text("HelpPnlCtrl.helpTMP"));
+        Assert.True(get<GameMgr>().titlePnl.gameObject.activeSelf);
+        tap("GameMgr.titlePnl", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn");
+        Assert.False(get<GameMgr>().titlePnl.gameObject.activeSelf);
+        var hired = player.charList.Single().charName;
+        var money = player.moneyNum;
+        scene.wait(1);
+
+        startGame();
+        Assert.Equal(hired, player.charList.Single().charName);
+        Assert.Equal(money, player.moneyNum);
+        Assert.NotEqual(lang("tutorial0"), text("HelpPnlCtrl.helpTMP"));
+    }
+
+    [Fact]
+    public void newPlayerHiresFormsFightsAndCollectsLootByTypedLines()
+    {
+        startGame();
+        tap("CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn",
+            "CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]",
+            "MainPnlCtrl.selectDngnBtn", "DngnSelPnlCtrl.mapBtns[0]", "DngnSelPnlCtrl.confirmPnl.engageBtn", "wait 90");
+        Assert.Equal(0, dngn.dngnList[0].stageUnlockFlg[1]);
+        var exp = player.charList[0].crntExp + player.charList[0].crntLv * 100000;
+        tap("DebugMgr.testBtns[0]", "MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.collectIdleRewardBtn");
+        Assert.True(player.charList[0].crntExp + player.charList[0].crntLv * 100000 > exp);
+        Assert.NotEqual("", text("LootPnlCtrl.rewardTMP"));
+    }
+}
