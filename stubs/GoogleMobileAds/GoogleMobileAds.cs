@@ -53,7 +53,15 @@ namespace GoogleMobileAds.Api {
 
 	/// <summary>Shared by the whole app, as in the SDK; Show rewards and then closes at once.</summary>
 	public class RewardBasedVideoAd {
-		public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
+		static RewardBasedVideoAd instance;
+		static int generation = -1;
+		/// <summary>One per run of the program: a fresh engine loop (a new test's scene) gets a new one.</summary>
+		public static RewardBasedVideoAd Instance {
+			get {
+				if (generation != UnityEngine.EngineLoop.generation) { instance = new RewardBasedVideoAd(); generation = UnityEngine.EngineLoop.generation; }
+				return instance;
+			}
+		}
 		bool isLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<Reward> OnAdRewarded;
