@@ -511,7 +511,8 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 	{
 		string tag = "timeStamp";
 
-		long timeStamp = tGetCrntTime();
+		// In ticks rather than seconds, so that of two saves made within one second the later wins.
+		long timeStamp = DateTime.Now.Ticks;
 		ES2.Save( timeStamp, saveTags[slot] + "?tag=" + tag );
 	}
 

@@ -117,10 +117,59 @@ public class Scene
         }
         foreach (var o in objects.Values.ToArray()) SceneFiller.runContextMenu(o, "ResetInspector");
 
+        // The modes set on the mana and enchant buttons (Money and Forge are the unset values).
+        foreach (var b in new[] { get<InvPnlCtrl>().manaBtn, get<IdentifyPnlCtrl>().manaBtn, get<MultiSelPnlCtrl>().manaBtn }) b.eqpSellMode = EqpSellMode.Mana;
+        get<InvPnlCtrl>().enchantBtn.eqpForgeMode = EqpForgeMode.Enchant;
+
+        // Badges start hidden, as their isOn (false) says; showBadge shows them.
+        foreach (var o in objects.Values)
+            foreach (var f in o.GetType().GetFields().Where(x => x.FieldType == typeof(BadgeCtrl)))
+                ((BadgeCtrl)f.GetValue(o)).gameObject.SetActive(false);
+
         // The bottom bar's menus: main, character, inventory and Labo.
         var view = get<ViewMgr>();
         foreach (var t in new[] { typeof(MainPnlCtrl), typeof(CharMenuPnlCtrl), typeof(InvMenuPnlCtrl), typeof(LaboMenuPnlCtrl) })
             view.menuCGs.Add(objects[t].gameObject.AddComponent<CanvasGroup>());
+
+        // The interstitial's button stays hidden until DngnMgr.checkBadges offers the ad; the battle
+        // panels, the dungeon select, the idle panels and the "not enough stones" prompt start closed.
+        get<MainPnlCtrl>().interAdBtn.gameObject.SetActive(false);
+        foreach (var go in new[] { get<MainPnlCtrl>().timeRewardPnl, get<MainPnlCtrl>().videoAdPnl, get<IAPMgr>().leadingPnl,
+            get<SkipPnlCtrl>().gameObject, get<BattlePnlCtrl>().gameObject, get<BtlResultPnlCtrl>().gameObject,
+            get<DngnSelPnlCtrl>().gameObject }) go.SetActive(false);
+
+        // Panels the scene holds closed: the store, the credits, and the settings with its toggles,
+        // sliders and the hidden reset button. A tab menu's buttons sit on its root.
+        var game = get<GameMgr>();
+        foreach (var c in new Selectable[] { game.timeResetBtn, get<AudioMgr>().bgmSlider, get<AudioMgr>().sfxSlider }.Concat(game.langTgls))
+            c.transform.SetParent(game.settingPnl.transform);
+        game.settingPnl.SetActive(false);
+        get<MiscMenuPnlCtrl>().creditPnl.SetActive(false);
+        get<IAPPnlCtrl>().gameObject.SetActive(false);
+        get<MenuPnlCtrl>().btnParent.SetParent(get<MenuPnlCtrl>().MenuCG.transform);
+
+        // The character panels start closed; their inner panels hold their own buttons, each stats
+        // tab holds its list (the first tab shows), and the Form mode overlay starts hidden.
+        var cp = get<CharPnlCtrl>();
+        var rp = get<RebirthPnlCtrl>();
+        var inner = new (Component, Component[])[] {
+            (cp.nameEditPnl, new Component[] { cp.renameCharImg, cp.nameInput, cp.nameChangeBtn }), (cp.lvUpPnl, new Component[] { cp.lvOneUpBtn, cp.lvTenUpBtn }),
+            (rp.classDetailPnl, new Component[] { rp.gotoInheritBtn }), (rp.inheritPnl, new Component[] { rp.inheritBtnParent, rp.gotoBalanceBtn }),
+            (rp.balancePnl, rp.balanceBtns.Append<Component>(rp.gotoFinalConfirmBtn).ToArray()), (rp.finalConfirmPnl, new Component[] { rp.finalBtn }) };
+        foreach (var (pnl, items) in inner)
+        {
+            foreach (var c in items) c.transform.SetParent(pnl.transform);
+            pnl.gameObject.SetActive(false);
+        }
+        var tabs = new IEnumerable<Component>[] { cp.basicStatsList, cp.battleStatsList, cp.weaponMasteryStatsList, cp.resistanceStatsParents, cp.classLvStatsList, cp.otherStatsList };
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            foreach (var c in tabs[i]) c.transform.SetParent(cp.tabPnls[i].transform);
+            cp.tabPnls[i].gameObject.SetActive(i == 0);
+        }
+        foreach (var t in new[] { typeof(HirePnlCtrl), typeof(CharPnlCtrl), typeof(CharSelPnlCtrl), typeof(RebirthPnlCtrl),
+            typeof(SklDesPnlCtrl), typeof(ASklSelPnlCtrl), typeof(DismissPnlCtrl) }) objects[t].gameObject.SetActive(false);
+        get<CharMenuPnlCtrl>().darkImg.gameObject.SetActive(false);
 
         // The title takes a tap once the game has loaded (its raycasts turn on) and goes away.
         var title = get<GameMgr>().titlePnl;

@@ -25,7 +25,7 @@ namespace Google2u
 			add("changeBalance", "バランス変更|Change balance");
 			add("charClass", "職業|Class");
 			add("chooseSkl", "引き継ぐパッシブを選択|Choose passives to inherit");
-			add("collectLoot", "戦利品を回収しました|Loot collected");
+			add("collectLoot", "先に戦利品を回収してください|Collect the loot first");
 			add("craftCost", "製作費|Craft cost");
 			add("craftLimit", "所持上限|Limit");
 			add("crntExp", "経験値|Exp");
