@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Google2u;
 using Xunit;
 
@@ -18,14 +17,6 @@ public class CharTests : GameTest
     }
 
     void open(int i) => tap("CharMenuPnlCtrl.charBtn", $"CharSelPnlCtrl.charBtns[{i}]");
-
-    /// <summary>Save slots are stamped in whole seconds of the device clock and the newest loads, so
-    /// the save a test reloads must start in a later second than the ones before it.</summary>
-    static void newSecond()
-    {
-        long s = DateTimeOffset.Now.ToUnixTimeSeconds();
-        while (DateTimeOffset.Now.ToUnixTimeSeconds() == s) Thread.Sleep(10);
-    }
 
     CharAttr addMember()
     {
@@ -50,7 +41,6 @@ public class CharTests : GameTest
 
         scene.wait(1);
         var old = player.hireList.ToList();
-        newSecond();
         tap("HirePnlCtrl.reloadBtn");
         Assert.Equal(3600, player.moneyNum);
         Assert.DoesNotContain(player.hireList, x => old.Any(o => o.charUID == x.charUID));
@@ -100,7 +90,6 @@ public class CharTests : GameTest
         Assert.Equal(a.charName, text("CharMenuPnlCtrl.partyBtns[4].nameTMP"));
         Assert.Equal(new[] { b, a }, player.partyList);
         // Picking the member already there takes them out.
-        newSecond();
         tap("CharMenuPnlCtrl.partyBtns[3]", "CharSelPnlCtrl.charBtns[1]");
         scene.wait(1);
         Assert.Equal("", text("CharMenuPnlCtrl.partyBtns[3].nameTMP"));
@@ -169,7 +158,6 @@ public class CharTests : GameTest
         tap("CharPnlCtrl.nameEditBtn", "CharPnlCtrl.nameChangeBtn");
         Assert.Equal(lang("nameIsEmpty"), alert);
         Assert.Equal(name, ca.charName);
-        newSecond();
         tap("CharPnlCtrl.nameInput Aria Bell", "CharPnlCtrl.nameChangeBtn");
         Assert.Equal("Aria Bell", text("CharPnlCtrl.infoTMPList[1]"));
         Assert.False(get<CharPnlCtrl>().nameEditPnl.gameObject.activeSelf);
@@ -217,7 +205,6 @@ public class CharTests : GameTest
         Assert.True(shownSince(m, "lvOneUpBtn does not take a tap now"));
         Assert.Equal(mana, player.manaNum);
 
-        newSecond();
         tap("CharPnlCtrl.showLvUpPnl false");
         scene.wait(1);
         startGame();
@@ -274,7 +261,6 @@ public class CharTests : GameTest
         Assert.Equal("1 / 1", text("ASklSelPnlCtrl.pageTMP"));
         tap("ASklSelPnlCtrl.aSklSelBtns[0]");
         Assert.Equal(start.getLDesStr(), text("ASklSelPnlCtrl.LdesTMP"));
-        newSecond();
         tap("ASklSelPnlCtrl.eqpBtn");
         Assert.Same(start, ca.getCrntEqpedASkl());
         Assert.Equal(start.getLDesStr(), text("CharPnlCtrl.aSklDesTMP"));
@@ -322,7 +308,6 @@ public class CharTests : GameTest
         scene.wait(1);
         tap("CharMenuPnlCtrl.partyBtns[0]", "CharPnlCtrl.dismissBtn");
         Assert.StartsWith(ca.charName, text("DismissPnlCtrl.desTMP"));
-        newSecond();
         tap("DismissPnlCtrl.confirmBtn");
         Assert.Equal(6, player.charList.Count);
         Assert.DoesNotContain(ca, player.charList);
@@ -373,7 +358,6 @@ public class CharTests : GameTest
         tap("RebirthPnlCtrl.gotoBalanceBtn", "RebirthPnlCtrl.balanceBtns[0]", "RebirthPnlCtrl.gotoFinalConfirmBtn");
         Assert.Contains(row._name[GameMgr.Instance.getLangIndex()], text("RebirthPnlCtrl.finalConfirmTMP"));
         Assert.Contains("5 <#f60>> 4", text("RebirthPnlCtrl.finalConfirmTMP"));
-        newSecond();
         tap("RebirthPnlCtrl.finalBtn");
         Assert.Equal(lang("rebirthDone"), alert);
         Assert.False(rp.gameObject.activeSelf);

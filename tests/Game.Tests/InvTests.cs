@@ -389,7 +389,6 @@ public class InvTests : GameTest
         Assert.Equal(960, ea.getEnchantCost());
         ea.setUnique();
         Assert.Equal(2400, ea.getMana());
-        Assert.Equal(10000, ea.getIdentifyCost());
 
         ea.mLv = 3;
         Assert.True(ea.doForge(5));

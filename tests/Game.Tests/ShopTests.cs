@@ -89,7 +89,7 @@ public class ShopTests : GameTest
         startGame();
         Assert.Equal(LangType.en, get<GameMgr>().crntLang);
         Assert.True(get<GameMgr>().langTgls[1].isOn);
-        Assert.Equal(Google2u.LangData.Instance.GetRow("canBuyStone")._lang[(int)LangType.en], lang("canBuyStone"));
+        Assert.Equal(Google2u.LangData.Instance.GetRow("ui_settings")._lang[(int)LangType.en], text("MiscMenuPnlCtrl.settingsTMP"));
         Assert.Equal(0.3f, get<AudioMgr>().bgmSlider.value);
         Assert.Equal(0.7f, get<AudioMgr>().sfxVol);
         Assert.True(get<SaveMgr>().tGetIdleTime(3) < 60);
