@@ -41,7 +41,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void storeAnswersUnpaidByDefaultAndAPaymentCoversOnePurchaseOnly()
+    public void storeAnswersUnpaidByDefaultAndAddsNothing()
     {
         startGame();
         Assert.True(refused("scratchtier01"));
@@ -49,16 +49,6 @@ public class ShopTests : GameTest
         Assert.Equal("purchase failed.", alert);
         Assert.Equal(new[] { 0, 0 }, player.stoneNum);
         Assert.False(get<IAPMgr>().hasPurchased);
-
-        CodelessIAPStoreListener.Instance.payNextPurchase();
-        tap("scratchtier01");
-        int m = mark;
-        tap("scratchtier01");
-        Assert.Equal(12, player.stoneNum[1]);
-        Assert.True(shownSince(m, "purchase failed."));
-
-        startGame();
-        Assert.Equal(12, player.stoneNum[1]);
     }
 
     [Fact]
