@@ -132,11 +132,10 @@ public class Scene
             view.menuCGs.Add(objects[t].gameObject.AddComponent<CanvasGroup>());
 
         // The interstitial's button stays hidden until DngnMgr.checkBadges offers the ad; the battle
-        // panels, the dungeon select, the idle panels and the "not enough stones" prompt start closed.
+        // panels, the dungeon select, and the panels that setPnl opens and initPnl closes start closed.
         get<MainPnlCtrl>().interAdBtn.gameObject.SetActive(false);
-        foreach (var go in new[] { get<MainPnlCtrl>().timeRewardPnl, get<MainPnlCtrl>().videoAdPnl, get<IAPMgr>().leadingPnl,
-            get<SkipPnlCtrl>().gameObject, get<BattlePnlCtrl>().gameObject, get<BtlResultPnlCtrl>().gameObject,
-            get<DngnSelPnlCtrl>().gameObject }) go.SetActive(false);
+        foreach (var t in new[] { typeof(SkipPnlCtrl), typeof(BattlePnlCtrl), typeof(BtlResultPnlCtrl), typeof(DngnSelPnlCtrl), typeof(InvPnlCtrl),
+            typeof(IdentifyPnlCtrl), typeof(MultiSelPnlCtrl), typeof(CraftPnlCtrl), typeof(IdleInfoPnlCtrl), typeof(HelpPnlCtrl) }) objects[t].gameObject.SetActive(false);
 
         // Panels the scene holds closed: the store, the credits, and the settings with its toggles,
         // sliders and the hidden reset button. A tab menu's buttons sit on its root.
@@ -148,18 +147,27 @@ public class Scene
         get<IAPPnlCtrl>().gameObject.SetActive(false);
         get<MenuPnlCtrl>().btnParent.SetParent(get<MenuPnlCtrl>().MenuCG.transform);
 
-        // The character panels start closed; their inner panels hold their own buttons, each stats
-        // tab holds its list (the first tab shows), and the Form mode overlay starts hidden.
+        // Inner panels start closed and hold their own controls: the main menu's time reward and video
+        // ad, the idle panel's buttons, the inventory's organize and reinforce menus, the "not enough
+        // stones" prompt, and the character panels' steps. Each stats tab holds its list (the first
+        // tab shows), and the Form mode overlay starts hidden.
+        var mp = get<MainPnlCtrl>();
+        var inv = get<InvPnlCtrl>();
+        var iap = get<IAPMgr>();
         var cp = get<CharPnlCtrl>();
         var rp = get<RebirthPnlCtrl>();
-        var inner = new (Component, Component[])[] {
-            (cp.nameEditPnl, new Component[] { cp.renameCharImg, cp.nameInput, cp.nameChangeBtn }), (cp.lvUpPnl, new Component[] { cp.lvOneUpBtn, cp.lvTenUpBtn }),
-            (rp.classDetailPnl, new Component[] { rp.gotoInheritBtn }), (rp.inheritPnl, new Component[] { rp.inheritBtnParent, rp.gotoBalanceBtn }),
-            (rp.balancePnl, rp.balanceBtns.Append<Component>(rp.gotoFinalConfirmBtn).ToArray()), (rp.finalConfirmPnl, new Component[] { rp.finalBtn }) };
+        var inner = new (GameObject, Component[])[] {
+            (mp.timeRewardPnl, mp.timeRewardViews.ToArray()), (mp.videoAdPnl, new Component[] { mp.videoAdBtn, mp.videoAdMsgTMP, mp.videoAdImg }),
+            (get<IdleInfoPnlCtrl>().gameObject, new Component[] { mp.collectIdleRewardBtn, mp.fastSearchBtn, mp.idleLBtn, mp.idleRBtn, mp.showTimeRewardBtn }),
+            (inv.organizePnl, new Component[] { inv.moneyBtn, inv.manaBtn }), (inv.reinforcePnl, new Component[] { inv.forgeBtn, inv.enchantBtn }),
+            (iap.leadingPnl, new Component[] { iap.noStoneTMP, iap.askIAPTMP, iap.purchaseBtn, iap.purchaseTMP }),
+            (cp.nameEditPnl.gameObject, new Component[] { cp.renameCharImg, cp.nameInput, cp.nameChangeBtn }), (cp.lvUpPnl.gameObject, new Component[] { cp.lvOneUpBtn, cp.lvTenUpBtn }),
+            (rp.classDetailPnl.gameObject, new Component[] { rp.gotoInheritBtn }), (rp.inheritPnl.gameObject, new Component[] { rp.inheritBtnParent, rp.gotoBalanceBtn }),
+            (rp.balancePnl.gameObject, rp.balanceBtns.Append<Component>(rp.gotoFinalConfirmBtn).ToArray()), (rp.finalConfirmPnl.gameObject, new Component[] { rp.finalBtn }) };
         foreach (var (pnl, items) in inner)
         {
             foreach (var c in items) c.transform.SetParent(pnl.transform);
-            pnl.gameObject.SetActive(false);
+            pnl.SetActive(false);
         }
         var tabs = new IEnumerable<Component>[] { cp.basicStatsList, cp.battleStatsList, cp.weaponMasteryStatsList, cp.resistanceStatsParents, cp.classLvStatsList, cp.otherStatsList };
         for (int i = 0; i < tabs.Length; i++)
@@ -171,13 +179,15 @@ public class Scene
             typeof(SklDesPnlCtrl), typeof(ASklSelPnlCtrl), typeof(DismissPnlCtrl) }) objects[t].gameObject.SetActive(false);
         get<CharMenuPnlCtrl>().darkImg.gameObject.SetActive(false);
 
+        // The debug and test panels start hidden, as debugIsOn and testIsOn say; their switches show them.
+        foreach (var cg in new[] { get<DebugMgr>().DebugBtnParent, get<DebugMgr>().TestBtnParent }) { cg.alpha = 0f; cg.blocksRaycasts = false; }
+
         // The title takes a tap once the game has loaded (its raycasts turn on) and goes away.
         var title = get<GameMgr>().titlePnl;
         title.blocksRaycasts = false;
-        title.gameObject.AddComponent<Button>().onClick.AddListener(() => { if (title.blocksRaycasts) title.gameObject.SetActive(false); });
+        title.gameObject.AddComponent<Button>().onClick.AddListener(() => title.gameObject.SetActive(false));
 
         // The codeless purchase buttons of the store panel, wired to IAPMgr as the inspector would.
-        var iap = get<IAPMgr>();
         foreach (var id in productIds)
         {
             var b = new GameObject(id).AddComponent<IAPButton>();
@@ -259,6 +269,7 @@ public class Scene
     {
         var go = target is GameObject g ? g : (target as Component)?.gameObject;
         if (go == null) { write("? not an object in the scene"); return; }
+        if (!ExecuteEvents.reaches(go) || target is Selectable s && !s.canUse) { write("? " + go.name + " does not take a tap now"); return; }
         if (args.Length > 0 && target is TMP_InputField input) { input.type(string.Join(" ", args)); return; }
         if (args.Length > 0 && target is Slider slider)
         {
@@ -266,7 +277,7 @@ public class Scene
             ExecuteEvents.tap(go);
             return;
         }
-        if (target is Selectable s && !s.interactable || !ExecuteEvents.tap(go)) write("? " + go.name + " does not take a tap now");
+        if (!ExecuteEvents.tap(go)) write("? " + go.name + " does not take a tap now");
     }
 
     bool call(string[] words)

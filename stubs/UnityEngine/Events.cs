@@ -44,10 +44,14 @@ namespace UnityEngine.EventSystems
 
     public static class ExecuteEvents
     {
+        /// <summary>Whether a tap reaches target: it is active and no CanvasGroup above it blocks raycasts.</summary>
+        public static bool reaches(GameObject target) =>
+            target != null && target.activeInHierarchy && CanvasGroup.allows(target.transform, g => g.blocksRaycasts);
+
         /// <summary>A tap: down, up and click go to every handler on the object, as the EventSystem sends them.</summary>
         public static bool tap(GameObject target)
         {
-            if (target == null || !target.activeInHierarchy) return false;
+            if (!reaches(target)) return false;
             var data = new PointerEventData();
             bool handled = false;
             foreach (var c in target.components.ToArray())

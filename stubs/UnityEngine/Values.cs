@@ -71,6 +71,16 @@ namespace UnityEngine
         public float alpha = 1f;
         public bool blocksRaycasts = true;
         public bool interactable = true;
+
+        /// <summary>Whether each enabled CanvasGroup on t and its parents passes check, as Unity's
+        /// raycaster and Selectable ask them.</summary>
+        internal static bool allows(Transform t, System.Func<CanvasGroup, bool> check)
+        {
+            for (; t != null; t = t.parent)
+                foreach (var c in t.gameObject.components)
+                    if (c is CanvasGroup g && g.enabled && !check(g)) return false;
+            return true;
+        }
     }
 
     public class Camera : Behaviour

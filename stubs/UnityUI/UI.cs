@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI: Button, Toggle, Slider and Image. A tap reaches them through the
-// pointer handlers; nothing is drawn.
+// Stand-in for UnityEngine.UI: Button, Toggle with its ToggleGroup, Slider and Image. A tap
+// reaches them through the pointer handlers; nothing is drawn.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -8,7 +8,7 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        internal bool canUse => interactable && enabled && gameObject.activeInHierarchy;
+        internal bool canUse => interactable && enabled && gameObject.activeInHierarchy && CanvasGroup.allows(transform, g => g.interactable);
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -20,15 +20,37 @@ namespace UnityEngine.UI
     public class Toggle : Selectable, IPointerClickHandler
     {
         bool m_isOn;
+        ToggleGroup m_group;
         public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
+        /// <summary>Turning a grouped toggle on turns the group's others off; the last one on stays on
+        /// unless the group allows switching off.</summary>
         public bool isOn
         {
             get => m_isOn;
-            set { if (m_isOn == value) return; m_isOn = value; onValueChanged.Invoke(value); }
+            set
+            {
+                if (!value && m_group != null && !m_group.allowSwitchOff && !m_group.toggles.Exists(t => t != this && t.m_isOn)) value = true;
+                if (m_isOn == value) return;
+                m_isOn = value;
+                if (value && m_group != null) foreach (var t in m_group.toggles.ToArray()) if (t != this) t.isOn = false;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public ToggleGroup group
+        {
+            get => m_group;
+            set { m_group?.toggles.Remove(this); m_group = value; m_group?.toggles.Add(this); }
         }
 
         public void OnPointerClick(PointerEventData eventData) { if (canUse) isOn = !isOn; }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        public bool allowSwitchOff = false;
+        internal readonly System.Collections.Generic.List<Toggle> toggles = new System.Collections.Generic.List<Toggle>();
     }
 
     public class Slider : Selectable

@@ -30,6 +30,9 @@ public abstract class GameTest : IDisposable
     }
 
     protected void tap(params string[] lines) { foreach (var l in lines) scene.exec(l); }
+
+    /// <summary>Taps on the test panel, which its switch shows first and hides after.</summary>
+    protected void testTap(params string[] lines) => tap(lines.Prepend("DebugMgr.testSwitchBtn").Append("DebugMgr.testSwitchBtn").ToArray());
     protected T get<T>() where T : MonoBehaviour => scene.get<T>();
     protected PlayerMgr player => get<PlayerMgr>();
     protected DngnMgr dngn => get<DngnMgr>();

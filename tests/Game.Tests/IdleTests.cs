@@ -22,7 +22,7 @@ public class IdleTests : GameTest
     /// <summary>Half an hour on every idle clock per step, as the test panel's rewindIdle does.</summary>
     void rewind(int halfHours)
     {
-        for (int i = 0; i < halfHours; i++) tap("DebugMgr.testBtns[0]");
+        testTap(Enumerable.Repeat("DebugMgr.testBtns[0]", halfHours).ToArray());
     }
 
     [Fact]
@@ -114,7 +114,7 @@ public class IdleTests : GameTest
         scene.wait(3);
         tap("MainPnlCtrl.collectIdleRewardBtn");
         Assert.Equal(lang("wrongTime"), alert);
-        tap("MainPnlCtrl.showTimeRewardBtn", "MainPnlCtrl.timeRewardViews[2].rewardBtn");
+        tap("MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.showTimeRewardBtn", "MainPnlCtrl.timeRewardViews[2].rewardBtn");
         Assert.Equal(lang("wrongTime"), alert);
         Assert.Equal(money + 200, player.moneyNum);
         Assert.Empty(player.eqpList);
@@ -125,7 +125,7 @@ public class IdleTests : GameTest
     public void quickSearchBuysIdleTimePastTheCapAndIsRefusedWhileLootIsPending()
     {
         startWithParty();
-        tap("MainPnlCtrl.fastSearchBtn", "SkipPnlCtrl.skipBtns[3]");
+        tap("MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.fastSearchBtn", "SkipPnlCtrl.skipBtns[3]");
         Assert.True(leadingShown);
         Assert.Equal(lang("notEnoughStone"), text("IAPMgr.noStoneTMP"));
         Assert.Equal(0, save.tGetIdleTime(0) / 60);
@@ -153,7 +153,7 @@ public class IdleTests : GameTest
     public void timeRewardsAreFreeAfterTheirCooldownAndCostAStonePerStartedHourBefore()
     {
         startWithParty();
-        tap("MainPnlCtrl.showTimeRewardBtn");
+        tap("MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.showTimeRewardBtn");
         Assert.Equal("<sprite=17>8", text("MainPnlCtrl.timeRewardViews[0].costTMP"));
         tap("MainPnlCtrl.timeRewardViews[0].rewardBtn");
         Assert.True(leadingShown);
@@ -188,7 +188,7 @@ public class IdleTests : GameTest
     {
         startWithParty();
         player.stoneNum[0] = 20;
-        tap("MainPnlCtrl.showTimeRewardBtn");
+        tap("MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.showTimeRewardBtn");
         player.maxInvCap = 0;
         tap("MainPnlCtrl.timeRewardViews[0].rewardBtn");
         Assert.Equal(lang("invIsFull"), alert);
@@ -235,7 +235,7 @@ public class IdleTests : GameTest
         startGame();
         scene.wait(6);
         Assert.False(main.interAdBtn.gameObject.activeSelf);
-        tap("DebugMgr.testBtns[3]", "wait 5");
+        testTap("DebugMgr.testBtns[3]", "wait 5");
         Assert.True(main.interAdBtn.gameObject.activeSelf);
         int shards = player.shardNum;
         tap("MainPnlCtrl.interAdBtn", "wait 1");

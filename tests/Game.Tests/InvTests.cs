@@ -364,7 +364,7 @@ public class InvTests : GameTest
 
         // Idle loot with equipment stays uncollected until there is room.
         hire(1);
-        tap("CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]", "DebugMgr.testBtns[0]", "MainPnlCtrl.showIdleRewardBtn");
+        tap("CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]", "DebugMgr.testSwitchBtn", "DebugMgr.testBtns[0]", "MainPnlCtrl.showIdleRewardBtn");
         Assert.True(dngn.idleEqpNum > 0);
         int money = player.moneyNum;
         tap("MainPnlCtrl.collectIdleRewardBtn");

@@ -24,7 +24,7 @@ public class ShopTests : GameTest
         tap("IAPPnlCtrl.closePnl", "IAPMgr.miscMenuBtn");
         Assert.True(isOpen<IAPPnlCtrl>());
         // A quick search with no stones leads to the store.
-        tap("IAPPnlCtrl.closePnl", "MainPnlCtrl.fastSearchBtn", "SkipPnlCtrl.skipBtns[0]");
+        tap("IAPPnlCtrl.closePnl", "MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.fastSearchBtn", "SkipPnlCtrl.skipBtns[0]");
         Assert.Equal(lang("notEnoughStone"), text("IAPMgr.noStoneTMP"));
         tap("IAPMgr.purchaseBtn");
         Assert.False(get<IAPMgr>().leadingPnl.activeSelf);
@@ -61,7 +61,7 @@ public class ShopTests : GameTest
         tap("AudioMgr.bgmSlider 0.3", "AudioMgr.sfxSlider 0.7");
         Assert.Equal(0.3f, get<AudioMgr>().bgmVol);
 
-        tap("DebugMgr.testBtns[0]");
+        testTap("DebugMgr.testBtns[0]");
         var save = get<SaveMgr>();
         Assert.True(save.tGetIdleTime(3) >= 1800);
         for (int i = 1; i <= 30; i++)
@@ -89,7 +89,8 @@ public class ShopTests : GameTest
     public void hiddenResetCountsTapsFromTheLastOpeningOfTheSettings()
     {
         startGame();
-        tap("DebugMgr.testBtns[0]", "GameMgr.settingBtn");
+        testTap("DebugMgr.testBtns[0]");
+        tap("GameMgr.settingBtn");
         for (int i = 0; i < 20; i++) tap("GameMgr.timeResetBtn");
         tap("GameMgr.settingBtn");
         for (int i = 0; i < 10; i++) tap("GameMgr.timeResetBtn");
@@ -146,7 +147,7 @@ public class ShopTests : GameTest
         tap("CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "HirePnlCtrl.charBtns[1]", "HirePnlCtrl.hireBtn",
             "CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]",
             "MainPnlCtrl.selectDngnBtn", "DngnSelPnlCtrl.mapBtns[0]", "DngnSelPnlCtrl.confirmPnl.engageBtn", "wait 90", "BtlResultPnlCtrl.closePnl",
-            "DebugMgr.debugBtns[2]", "wait 2", "CharMenuPnlCtrl.partyBtns[0]", "CharPnlCtrl.autoEqpBtn", "LaboMenuPnlCtrl.laboViews[0].laboBtn", "wait 2");
+            "DebugMgr.debugSwitchBtn", "DebugMgr.debugBtns[2]", "wait 2", "CharMenuPnlCtrl.partyBtns[0]", "CharPnlCtrl.autoEqpBtn", "LaboMenuPnlCtrl.laboViews[0].laboBtn", "wait 2");
         var ch = player.charList[0];
         Assert.Contains(ch.eqpList, x => x != null);
         var eqp = player.eqpList.First(x => x.HasOwner);
@@ -225,14 +226,12 @@ public class ShopTests : GameTest
         tap("DebugMgr.debugSwitchBtn");
         Assert.True(dbg.DebugBtnParent.blocksRaycasts);
         Assert.Equal(1f, dbg.DebugBtnParent.alpha);
-        tap("DebugMgr.testSwitchBtn", "DebugMgr.testSwitchBtn");
-        Assert.False(dbg.TestBtnParent.blocksRaycasts);
         Assert.Equal(new[] { "showBanner", "deleteData", "skipIdle", "getAllASkl", "checkTimeCheat", "rewindIdle", "maxLv", "showIAP", "showInterAd", "unlockDngn" },
             dbg.debugBtns.Concat(dbg.testBtns).Select(b => b.btnTMP.text));
 
         var save = get<SaveMgr>();
         long interAd = dngn.interAdTime;
-        tap("DebugMgr.testBtns[0]", "DebugMgr.testBtns[1]", "DebugMgr.testBtns[2]", "DebugMgr.testBtns[3]", "DebugMgr.testBtns[4]");
+        tap("DebugMgr.testSwitchBtn", "DebugMgr.testBtns[0]", "DebugMgr.testBtns[1]", "DebugMgr.testBtns[2]", "DebugMgr.testBtns[3]", "DebugMgr.testBtns[4]");
         Assert.All(Enumerable.Range(0, 5), i => Assert.InRange(save.tGetIdleTime(i), 300, 1900));
         Assert.Equal(60, player.charList[0].crntLv);
         Assert.True(isOpen<IAPPnlCtrl>());
