@@ -27,10 +27,21 @@ public class ViewMgr : SingletonMonoBehaviour<ViewMgr> {
 
 	[HideInInspector] public List<CanvasGroup> menuCGs = new List<CanvasGroup>();
 	[HideInInspector] public List<Sprite> menuBGs = new List<Sprite>();
+	[HideInInspector] public List<Toggle> menuTgls = new List<Toggle>();
 
 	[HideInInspector] public CharMenuPnlCtrl charMenuPnl;
 	[HideInInspector] public InvMenuPnlCtrl invMenuPnl;
 	[HideInInspector] public LaboMenuPnlCtrl laboMenuPnl;
+
+	void Start()
+	{
+		// The bottom bar's toggles, one per menu, share a group: turning one on turns the old one off.
+		for( int i = 0; i < menuTgls.Count; i++ )
+		{
+			int temp = i;
+			menuTgls[temp].OnValueChangedAsObservable().Subscribe( x => showMenu( temp, x ) );
+		}
+	}
 
 	public void showMenu( int index, bool isOn )
 	{

@@ -46,7 +46,7 @@ public class Scene
         (typeof(SkipPnlCtrl), "skipBtns", 4), (typeof(IAPPnlCtrl), "purchaseTMP", 5), (typeof(GameMgr), "langTgls", 2),
         (typeof(AudioMgr), "bgms", 3), (typeof(AudioMgr), "sounds", 9), (typeof(AudioMgr), "soundASs", 4),
         (typeof(DBMgr), "assetSpr", 120), (typeof(DBMgr), "charSpr", 32), (typeof(DBMgr), "enemySpr", 64),
-        (typeof(DBMgr), "bgSpr", 16), (typeof(DBMgr), "sklSpr", 64), (typeof(ViewMgr), "menuBGs", 4),
+        (typeof(DBMgr), "bgSpr", 16), (typeof(DBMgr), "sklSpr", 64), (typeof(ViewMgr), "menuBGs", 4), (typeof(ViewMgr), "menuTgls", 4),
     };
 
     // Children under a panel's *Parent, which its ResetInspector gathers into a list.
@@ -126,10 +126,14 @@ public class Scene
             foreach (var f in o.GetType().GetFields().Where(x => x.FieldType == typeof(BadgeCtrl)))
                 ((BadgeCtrl)f.GetValue(o)).gameObject.SetActive(false);
 
-        // The bottom bar's menus: main, character, inventory and Labo.
+        // The bottom bar's menus: main, character, inventory and Labo, one toggle each in one group,
+        // with the main menu's on.
         var view = get<ViewMgr>();
         foreach (var t in new[] { typeof(MainPnlCtrl), typeof(CharMenuPnlCtrl), typeof(InvMenuPnlCtrl), typeof(LaboMenuPnlCtrl) })
             view.menuCGs.Add(objects[t].gameObject.AddComponent<CanvasGroup>());
+        var bar = view.gameObject.AddComponent<ToggleGroup>();
+        foreach (var tgl in view.menuTgls) tgl.group = bar;
+        view.menuTgls[0].isOn = true;
 
         // The interstitial's button stays hidden until DngnMgr.checkBadges offers the ad; the battle
         // panels, the dungeon select, and the panels that setPnl opens and initPnl closes start closed.
@@ -243,7 +247,7 @@ public class Scene
 
     /// <summary>Runs one line: a tap ("MainPnlCtrl.fastSearchBtn"), a typed or slid value
     /// ("CharPnlCtrl.nameInput Bob", "AudioMgr.bgmSlider 0.3"), a call of a public method
-    /// ("ViewMgr.showMenu 1 true") or "wait 30". Then one frame passes.</summary>
+    /// ("LootPnlCtrl.closePnl") or "wait 30". Then one frame passes.</summary>
     public void exec(string line)
     {
         line = line.Trim();

@@ -11,7 +11,7 @@ public class BattleTests : GameTest
     BtlResultPnlCtrl result => get<BtlResultPnlCtrl>();
     CharAttr hero => player.partyList[0];
 
-    void hireToFront() => tap("CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "HirePnlCtrl.closePnl",
+    void hireToFront() => tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "HirePnlCtrl.closePnl",
         "CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]");
 
     /// <summary>Precondition: the front member's base stats, e.g. a much stronger hero.</summary>
@@ -25,7 +25,7 @@ public class BattleTests : GameTest
     /// <summary>Opens the dungeon select panel and pages right to dungeon d.</summary>
     void openDngn(int d)
     {
-        tap("MainPnlCtrl.selectDngnBtn");
+        tap("ViewMgr.menuTgls[0]", "MainPnlCtrl.selectDngnBtn");
         for (int i = 0; i < d; i++) tap("DngnSelPnlCtrl.RBtn");
     }
 
@@ -275,7 +275,7 @@ public class BattleTests : GameTest
         startGame();
         hireToFront();
         var labo = get<LaboMenuPnlCtrl>();
-        tap("ViewMgr.showMenu 3 true", "LaboMenuPnlCtrl.difLvBtns[0]");
+        tap("ViewMgr.menuTgls[3]", "LaboMenuPnlCtrl.difLvBtns[0]");
         Assert.Equal(lang("alreadySel"), text(alart));
         tap("LaboMenuPnlCtrl.difLvBtns[1]");
         Assert.Equal(lang("locked"), text(alart));
@@ -292,7 +292,7 @@ public class BattleTests : GameTest
         Assert.False(labo.difLvBtns[0].isOnImg.activeSelf);
 
         var sdr = stage(0, 0);
-        tap("ViewMgr.showMenu 3 false", "MainPnlCtrl.selectDngnBtn", "DngnSelPnlCtrl.mapBtns[0]");
+        tap("ViewMgr.menuTgls[0]", "MainPnlCtrl.selectDngnBtn", "DngnSelPnlCtrl.mapBtns[0]");
         Assert.Contains($"Lv{sdr._stageLv + 25}<", text("DngnSelPnlCtrl.confirmPnl.desTMP"));
         Assert.Contains($">{sdr._floorNum + 1}F<", text("DngnSelPnlCtrl.confirmPnl.desTMP"));
         tap("DngnSelPnlCtrl.confirmPnl.engageBtn", "wait 0.5");

@@ -11,12 +11,12 @@ public class CharTests : GameTest
 
     void hire(int n)
     {
-        tap("CharMenuPnlCtrl.hireBtn");
+        tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn");
         for (int i = 0; i < n; i++) { tap("HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn"); scene.wait(1); }
         tap("HirePnlCtrl.closePnl");
     }
 
-    void open(int i) => tap("CharMenuPnlCtrl.charBtn", $"CharSelPnlCtrl.charBtns[{i}]");
+    void open(int i) => tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.charBtn", $"CharSelPnlCtrl.charBtns[{i}]");
 
     CharAttr addMember()
     {
@@ -29,7 +29,7 @@ public class CharTests : GameTest
     public void hireAndRerollForMoneyRefusedWhenShortOrFull()
     {
         startGame();
-        tap("CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[1]");
+        tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[1]");
         var cand = player.hireList[1];
         Assert.Equal("<sprite=16>1,000\n" + lang("doHire"), text("HirePnlCtrl.hireTMP"));
         tap("HirePnlCtrl.hireBtn");
@@ -108,7 +108,7 @@ public class CharTests : GameTest
     public void characterPanelBrowsesWithWrapAndShowsEachStatsTab()
     {
         startGame();
-        tap("CharMenuPnlCtrl.charBtn");
+        tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.charBtn");
         Assert.Equal(lang("noMember"), alert);
         Assert.False(get<CharSelPnlCtrl>().gameObject.activeSelf);
 

@@ -15,7 +15,7 @@ public class IdleTests : GameTest
     void startWithParty()
     {
         startGame();
-        tap("CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "HirePnlCtrl.closePnl",
+        tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "HirePnlCtrl.closePnl",
             "CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]", "wait 1");
     }
 
@@ -58,7 +58,7 @@ public class IdleTests : GameTest
     {
         startWithParty();
         rewind(2);
-        tap("MainPnlCtrl.showIdleRewardBtn");
+        tap("ViewMgr.menuTgls[0]", "MainPnlCtrl.showIdleRewardBtn");
         Assert.Equal("1:00", text("IdleInfoPnlCtrl.idleTimeTMP"));
         int money = player.moneyNum, loot = dngn.idleMoney, eqps = dngn.idleEqpNum, mats = dngn.idleMatNum;
         Assert.Equal(20 * 60, loot);
@@ -92,7 +92,7 @@ public class IdleTests : GameTest
         player.maxInvCap = 0;
         // Ten minutes find money and a material but no item, so a full inventory doesn't stop them.
         save.tRewindIdleTime(0, 600);
-        tap("MainPnlCtrl.showIdleRewardBtn");
+        tap("ViewMgr.menuTgls[0]", "MainPnlCtrl.showIdleRewardBtn");
         Assert.Equal(0, dngn.idleEqpNum);
         int money = player.moneyNum;
         tap("MainPnlCtrl.collectIdleRewardBtn");
@@ -125,7 +125,7 @@ public class IdleTests : GameTest
     public void quickSearchBuysIdleTimePastTheCapAndIsRefusedWhileLootIsPending()
     {
         startWithParty();
-        tap("MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.fastSearchBtn", "SkipPnlCtrl.skipBtns[3]");
+        tap("ViewMgr.menuTgls[0]", "MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.fastSearchBtn", "SkipPnlCtrl.skipBtns[3]");
         Assert.True(leadingShown);
         Assert.Equal(lang("notEnoughStone"), text("IAPMgr.noStoneTMP"));
         Assert.Equal(0, save.tGetIdleTime(0) / 60);
@@ -153,7 +153,7 @@ public class IdleTests : GameTest
     public void timeRewardsAreFreeAfterTheirCooldownAndCostAStonePerStartedHourBefore()
     {
         startWithParty();
-        tap("MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.showTimeRewardBtn");
+        tap("ViewMgr.menuTgls[0]", "MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.showTimeRewardBtn");
         Assert.Equal("<sprite=17>8", text("MainPnlCtrl.timeRewardViews[0].costTMP"));
         tap("MainPnlCtrl.timeRewardViews[0].rewardBtn");
         Assert.True(leadingShown);
@@ -188,7 +188,7 @@ public class IdleTests : GameTest
     {
         startWithParty();
         player.stoneNum[0] = 20;
-        tap("MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.showTimeRewardBtn");
+        tap("ViewMgr.menuTgls[0]", "MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.showTimeRewardBtn");
         player.maxInvCap = 0;
         tap("MainPnlCtrl.timeRewardViews[0].rewardBtn");
         Assert.Equal(lang("invIsFull"), alert);
@@ -248,7 +248,7 @@ public class IdleTests : GameTest
     public void laboUpgradesArePaidRefusedWhenShortAndSaved()
     {
         startGame();
-        tap("ViewMgr.showMenu 3 true", "LaboMenuPnlCtrl.laboViews[0].laboBtn");
+        tap("ViewMgr.menuTgls[3]", "LaboMenuPnlCtrl.laboViews[0].laboBtn");
         Assert.Equal(110, player.maxInvCap);
         Assert.Equal(0, player.moneyNum);
         Assert.Equal(lang("incInv"), alert);
@@ -280,6 +280,7 @@ public class IdleTests : GameTest
     {
         startGame();
         tap("DebugMgr.addCurrency");
+        tap("ViewMgr.menuTgls[3]");
         for (int i = 0; i < 16; i++) tap("LaboMenuPnlCtrl.laboViews[1].laboBtn");
         // 15 stones, then 5 more for each 900 s bought.
         Assert.Equal(GameMgr.maxStoneNum - Enumerable.Range(0, 16).Sum(i => 15 + 5 * i), player.stoneNum[0]);

@@ -17,7 +17,7 @@ public class InvTests : GameTest
 
     void hire(int n)
     {
-        tap("CharMenuPnlCtrl.hireBtn");
+        tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn");
         for (int i = 0; i < n; i++) tap("HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn");
         tap("HirePnlCtrl.closePnl");
     }
@@ -35,7 +35,7 @@ public class InvTests : GameTest
     public void browsePagesViewsAndFavouritesAnItemAndTheLockIsSaved()
     {
         startGame();
-        tap("DebugMgr.addEqp", "DebugMgr.addEqp", "InvMenuPnlCtrl.invBtn");
+        tap("DebugMgr.addEqp", "DebugMgr.addEqp", "ViewMgr.menuTgls[2]", "InvMenuPnlCtrl.invBtn");
         Assert.Equal("1 / 2", text("InvPnlCtrl.pageTMP"));
         tap("InvPnlCtrl.LBtn");
         Assert.Equal("2 / 2", text("InvPnlCtrl.pageTMP"));
@@ -121,7 +121,7 @@ public class InvTests : GameTest
         addItem("Sword0");
         var first = addItem("Helm0", true);
         var second = addItem("Ring0", true);
-        tap("InvMenuPnlCtrl.unknownBtn");
+        tap("ViewMgr.menuTgls[2]", "InvMenuPnlCtrl.unknownBtn");
         Assert.Null(get<InvPnlCtrl>().invBtns[2].crntEqp);
         tap("InvPnlCtrl.invBtns[0]");
         Assert.Equal(lang("doIdentify"), text("IdentifyPnlCtrl.identifyTMP"));
@@ -162,7 +162,7 @@ public class InvTests : GameTest
         var b = addItem("Axe1");
         var locked = addItem("Helm0");
         locked.isLocked = true;
-        tap("InvMenuPnlCtrl.invBtn", "InvPnlCtrl.invBtns[0]", "InvPnlCtrl.organizeBtn");
+        tap("ViewMgr.menuTgls[2]", "InvMenuPnlCtrl.invBtn", "InvPnlCtrl.invBtns[0]", "InvPnlCtrl.organizeBtn");
         Assert.EndsWith("<sprite=16><#fff>40", text("InvPnlCtrl.moneyBtn.btnTMP"));
         Assert.StartsWith("<sprite=24><#888>", text("InvPnlCtrl.manaBtn.btnTMP"));
 
@@ -208,7 +208,7 @@ public class InvTests : GameTest
         var ring = addItem("Ring0");
         int money = player.moneyNum;
 
-        tap("InvMenuPnlCtrl.bulkSellBtn", "MultiSelPnlCtrl.typeTgls[0]");
+        tap("ViewMgr.menuTgls[2]", "InvMenuPnlCtrl.bulkSellBtn", "MultiSelPnlCtrl.typeTgls[0]");
         Assert.Contains("<sprite=72> 2 ", text("MultiSelPnlCtrl.previewTMP"));
         Assert.EndsWith(lang("total") + " 2\n", text("MultiSelPnlCtrl.previewTMP"));
         Assert.EndsWith("<#fff>80", text("MultiSelPnlCtrl.moneyBtn.btnTMP"));
@@ -241,7 +241,7 @@ public class InvTests : GameTest
         ca.setEqp(EqpPart.Main, ea);
         int patk = ca.getStats(MainStatsType.PATK), money = player.moneyNum;
         player.craftLv = 2;
-        tap("InvMenuPnlCtrl.invBtn", "InvPnlCtrl.invBtns[0]", "InvPnlCtrl.reinforceBtn", "InvPnlCtrl.forgeBtn");
+        tap("ViewMgr.menuTgls[2]", "InvMenuPnlCtrl.invBtn", "InvPnlCtrl.invBtns[0]", "InvPnlCtrl.reinforceBtn", "InvPnlCtrl.forgeBtn");
         Assert.Equal(string.Format(lang("needCraftLv_int"), 3), alert);
         Assert.Equal(0, ea.cLv);
 
@@ -274,7 +274,7 @@ public class InvTests : GameTest
         Assert.Equal(300 * 4, cost);
         player.manaNum = cost;
         player.craftLv = 4;
-        tap("InvMenuPnlCtrl.invBtn", "InvPnlCtrl.invBtns[0]", "InvPnlCtrl.reinforceBtn", "InvPnlCtrl.enchantBtn");
+        tap("ViewMgr.menuTgls[2]", "InvMenuPnlCtrl.invBtn", "InvPnlCtrl.invBtns[0]", "InvPnlCtrl.reinforceBtn", "InvPnlCtrl.enchantBtn");
         Assert.Equal(string.Format(lang("needCraftLv_int"), 5), alert);
         Assert.Equal(cost, player.manaNum);
 
@@ -296,7 +296,7 @@ public class InvTests : GameTest
     public void craftFromMaterialsIsRefusedWhenMaterialsOrMoneyAreShortAndChangesNothing()
     {
         startGame();
-        tap("InvMenuPnlCtrl.craftBtn");
+        tap("ViewMgr.menuTgls[2]", "InvMenuPnlCtrl.craftBtn");
         Assert.Equal("1 / 5", text("CraftPnlCtrl.pageTMP"));
         tap("CraftPnlCtrl.craftBtns[0]");
         Assert.StartsWith("<style=Label>" + lang("ingredients"), text("CraftPnlCtrl.recipeTMP"));
@@ -336,7 +336,7 @@ public class InvTests : GameTest
         Assert.Contains(" 0 ", text("InvMenuPnlCtrl.invStatsTMP"));
         Assert.False(get<InvMenuPnlCtrl>().unknownBadge.gameObject.activeSelf);
 
-        tap("InvMenuPnlCtrl.updateBtn");
+        tap("ViewMgr.menuTgls[2]", "InvMenuPnlCtrl.updateBtn");
         Assert.Equal(lang("updateInvStats"), alert);
         Assert.Contains(" 3 <style=Label>/100 (" + lang("unknown") + ":1)", text("InvMenuPnlCtrl.invStatsTMP"));
         Assert.Equal("2", text("InvMenuPnlCtrl.eqpQtyViews[0].qtyTMP"));
@@ -354,7 +354,7 @@ public class InvTests : GameTest
         addItem("Sword0");
         player.maxInvCap = 1;
         player.matNum[0] = player.matNum[1] = 2;
-        tap("InvMenuPnlCtrl.updateBtn");
+        tap("ViewMgr.menuTgls[2]", "InvMenuPnlCtrl.updateBtn");
         Assert.Contains("<#f40>1</color>", text("InvMenuPnlCtrl.invStatsTMP"));
         tap("InvMenuPnlCtrl.craftBtn", "CraftPnlCtrl.craftBtns[0]", "CraftPnlCtrl.craftBtn");
         Assert.Equal(lang("invIsFull"), alert);
@@ -364,7 +364,7 @@ public class InvTests : GameTest
 
         // Idle loot with equipment stays uncollected until there is room.
         hire(1);
-        tap("CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]", "DebugMgr.testSwitchBtn", "DebugMgr.testBtns[0]", "MainPnlCtrl.showIdleRewardBtn");
+        tap("CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]", "DebugMgr.testSwitchBtn", "DebugMgr.testBtns[0]", "ViewMgr.menuTgls[0]", "MainPnlCtrl.showIdleRewardBtn");
         Assert.True(dngn.idleEqpNum > 0);
         int money = player.moneyNum;
         tap("MainPnlCtrl.collectIdleRewardBtn");

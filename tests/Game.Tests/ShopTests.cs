@@ -144,10 +144,10 @@ public class ShopTests : GameTest
     public void secondStartLoadsRosterInventoryDungeonsAndPursesAsTheyWere()
     {
         startGame();
-        tap("CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "HirePnlCtrl.charBtns[1]", "HirePnlCtrl.hireBtn",
+        tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "HirePnlCtrl.charBtns[1]", "HirePnlCtrl.hireBtn",
             "CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]",
-            "MainPnlCtrl.selectDngnBtn", "DngnSelPnlCtrl.mapBtns[0]", "DngnSelPnlCtrl.confirmPnl.engageBtn", "wait 90", "BtlResultPnlCtrl.closePnl",
-            "DebugMgr.debugSwitchBtn", "DebugMgr.debugBtns[2]", "wait 2", "CharMenuPnlCtrl.partyBtns[0]", "CharPnlCtrl.autoEqpBtn", "LaboMenuPnlCtrl.laboViews[0].laboBtn", "wait 2");
+            "ViewMgr.menuTgls[0]", "MainPnlCtrl.selectDngnBtn", "DngnSelPnlCtrl.mapBtns[0]", "DngnSelPnlCtrl.confirmPnl.engageBtn", "wait 90", "BtlResultPnlCtrl.closePnl",
+            "DebugMgr.debugSwitchBtn", "DebugMgr.debugBtns[2]", "wait 2", "ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.partyBtns[0]", "CharPnlCtrl.autoEqpBtn", "ViewMgr.menuTgls[3]", "LaboMenuPnlCtrl.laboViews[0].laboBtn", "wait 2");
         var ch = player.charList[0];
         Assert.Contains(ch.eqpList, x => x != null);
         var eqp = player.eqpList.First(x => x.HasOwner);
@@ -166,9 +166,9 @@ public class ShopTests : GameTest
     public void newestCompletedSlotLoadsAndAHalfWrittenOneIsPassedOver()
     {
         startGame();
-        tap("CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "wait 2");
+        tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "wait 2");
         player.moneyNum = 100000;
-        tap("LaboMenuPnlCtrl.laboViews[0].laboBtn", "wait 2");
+        tap("ViewMgr.menuTgls[3]", "LaboMenuPnlCtrl.laboViews[0].laboBtn", "wait 2");
         Assert.Equal(110, player.maxInvCap);
 
         // save01 then save02, made within the same second: the later one loads.
@@ -177,20 +177,20 @@ public class ShopTests : GameTest
         Assert.Single(player.charList);
 
         // The next save (save00) is cut off by a restart after its first frame.
-        tap("LaboMenuPnlCtrl.laboViews[0].laboBtn");
+        tap("ViewMgr.menuTgls[3]", "LaboMenuPnlCtrl.laboViews[0].laboBtn");
         Assert.Equal(120, player.maxInvCap);
         startGame();
         Assert.Equal(110, player.maxInvCap);
         Assert.Equal(0L, get<SaveMgr>().tGetTimeStamp(0));
 
         // Once save00 completes, it is the newest though save02 has a higher number.
-        tap("LaboMenuPnlCtrl.laboViews[0].laboBtn", "wait 2");
+        tap("ViewMgr.menuTgls[3]", "LaboMenuPnlCtrl.laboViews[0].laboBtn", "wait 2");
         startGame();
         Assert.Equal(120, player.maxInvCap);
     }
 
     [Fact]
-    public void tabMenuOpensPagesAndGoesBackAndShowMenuSwitchesMenus()
+    public void tabMenuOpensPagesAndGoesBackAndTheBottomBarSwitchesMenus()
     {
         startGame();
         var menu = get<MenuPnlCtrl>();
@@ -205,22 +205,30 @@ public class ShopTests : GameTest
         Assert.All(menu.CGs, cg => Assert.False(cg.gameObject.activeSelf));
         Assert.False(menu.backBtn.gameObject.activeSelf);
 
-        tap("ViewMgr.showMenu 1 false");
-        Assert.True(refused("CharMenuPnlCtrl.hireBtn"));
-        tap("ViewMgr.showMenu 1 true");
+        // Only the main menu takes taps after the start; a toggle of the bottom bar brings its menu,
+        // hides the old one and refreshes the character badges.
+        Assert.All(new[] { "CharMenuPnlCtrl.hireBtn", "InvMenuPnlCtrl.invBtn", "LaboMenuPnlCtrl.laboViews[0].laboBtn" }, l => Assert.True(refused(l)));
         var view = get<ViewMgr>();
+        var badge = get<CharMenuPnlCtrl>().hireBadge.gameObject;
+        Assert.True(badge.activeSelf);
+        player.moneyNum = 0;
+        tap("ViewMgr.menuTgls[1]", "ViewMgr.menuTgls[1]");
+        Assert.False(badge.activeSelf);
         Assert.Same(view.menuBGs[1], view.bgImg.sprite);
-        tap("CharMenuPnlCtrl.hireBtn");
-        Assert.True(isOpen<HirePnlCtrl>());
-        tap("ViewMgr.showMenu 3 true");
+        Assert.True(refused("MainPnlCtrl.selectDngnBtn"));
+        tap("CharMenuPnlCtrl.charBtn");
+        Assert.Equal(lang("noMember"), alert);
+        tap("ViewMgr.menuTgls[3]");
         Assert.Same(view.menuBGs[3], view.bgImg.sprite);
+        Assert.True(refused("CharMenuPnlCtrl.charBtn"));
+        Assert.Equal(new[] { false, false, false, true }, view.menuTgls.Select(t => t.isOn));
     }
 
     [Fact]
     public void debugAndTestButtonsRunTheirActions()
     {
         startGame();
-        tap("CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "HirePnlCtrl.closePnl",
+        tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn", "HirePnlCtrl.closePnl",
             "CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]", "wait 2");
         var dbg = get<DebugMgr>();
         tap("DebugMgr.debugSwitchBtn");

@@ -12,7 +12,7 @@ public class StartTests : GameTest
         Assert.Equal("Tap to Start", text("GameMgr.loadingTMP"));
         Assert.Equal(lang("tutorial0"), text("HelpPnlCtrl.helpTMP"));
         Assert.True(get<GameMgr>().titlePnl.gameObject.activeSelf);
-        tap("GameMgr.titlePnl", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn");
+        tap("GameMgr.titlePnl", "ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn");
         Assert.False(get<GameMgr>().titlePnl.gameObject.activeSelf);
         var hired = player.charList.Single().charName;
         var money = player.moneyNum;
@@ -28,9 +28,9 @@ public class StartTests : GameTest
     public void newPlayerHiresFormsFightsAndCollectsLootByTypedLines()
     {
         startGame();
-        tap("CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn",
+        tap("ViewMgr.menuTgls[1]", "CharMenuPnlCtrl.hireBtn", "HirePnlCtrl.charBtns[0]", "HirePnlCtrl.hireBtn",
             "CharMenuPnlCtrl.partyBtns[0]", "CharSelPnlCtrl.charBtns[0]",
-            "MainPnlCtrl.selectDngnBtn", "DngnSelPnlCtrl.mapBtns[0]", "DngnSelPnlCtrl.confirmPnl.engageBtn", "wait 90");
+            "ViewMgr.menuTgls[0]", "MainPnlCtrl.selectDngnBtn", "DngnSelPnlCtrl.mapBtns[0]", "DngnSelPnlCtrl.confirmPnl.engageBtn", "wait 90");
         Assert.Equal(0, dngn.dngnList[0].stageUnlockFlg[1]);
         var exp = player.charList[0].crntExp + player.charList[0].crntLv * 100000;
         tap("DebugMgr.testSwitchBtn", "DebugMgr.testBtns[0]", "MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.collectIdleRewardBtn");
