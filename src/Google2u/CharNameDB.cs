@@ -1,17 +1,12 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
 	/// Hireable characters char0..char17. The number is also the character's sprite index.
 	/// Cells: name, initClass (a novice ClassID).
 	/// </summary>
-	public sealed class CharNameDB
+	public sealed class CharNameDB : Google2uTable<CharNameDBRow>
 	{
 		public static CharNameDB Instance { get; } = new CharNameDB();
-		public List<CharNameDBRow> Rows = new List<CharNameDBRow>();
-		List<string> rowNames = new List<string>();
 
 		CharNameDB()
 		{
@@ -37,19 +32,7 @@ namespace Google2u
 
 		void add(string id, string name, string initClass)
 		{
-			rowNames.Add(id);
-			Rows.Add(new CharNameDBRow(id, name, initClass));
-		}
-
-		public CharNameDBRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of CharNameDB");
-				return null;
-			}
-			return Rows[i];
+			addRow(id, new CharNameDBRow(id, name, initClass));
 		}
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
@@ -10,11 +7,9 @@ namespace Google2u
 	/// Rebirth: every _reqClass[i] must have reached classLv _reqLv[i], and the balance must lie in
 	/// [_reqBalance[0], _reqBalance[1]]. Novices have empty lists: no requirements.
 	/// </summary>
-	public sealed class ClassData
+	public sealed class ClassData : Google2uTable<ClassDataRow>
 	{
 		public static ClassData Instance { get; } = new ClassData();
-		public List<ClassDataRow> Rows = new List<ClassDataRow>();
-		List<string> rowNames = new List<string>();
 
 		ClassData()
 		{
@@ -60,19 +55,7 @@ namespace Google2u
 
 		void add(string id, string index, string rarity, string name, string des, string growthRate, string reqClass, string reqLv, string reqBalance, string activeSkl, string pSklCat, string pSklVal)
 		{
-			rowNames.Add(id);
-			Rows.Add(new ClassDataRow(id, index, rarity, name, des, growthRate, reqClass, reqLv, reqBalance, activeSkl, pSklCat, pSklVal));
-		}
-
-		public ClassDataRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of ClassData");
-				return null;
-			}
-			return Rows[i];
+			addRow(id, new ClassDataRow(id, index, rarity, name, des, growthRate, reqClass, reqLv, reqBalance, activeSkl, pSklCat, pSklVal));
 		}
 	}
 }

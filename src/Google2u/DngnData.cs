@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
@@ -8,11 +5,9 @@ namespace Google2u
 	/// eliteStage, name, des, dropType (EqpDataRow._dropType values), bsMoney, bsExp (per minute),
 	/// bsEqp, bsMat (items per minute).
 	/// </summary>
-	public sealed class DngnData
+	public sealed class DngnData : Google2uTable<DngnDataRow>
 	{
 		public static DngnData Instance { get; } = new DngnData();
-		public List<DngnDataRow> Rows = new List<DngnDataRow>();
-		List<string> rowNames = new List<string>();
 
 		DngnData()
 		{
@@ -36,19 +31,7 @@ namespace Google2u
 
 		void add(string id, string sprID, string modLv, string eliteStage, string name, string des, string dropType, string bsMoney, string bsExp, string bsEqp, string bsMat)
 		{
-			rowNames.Add(id);
-			Rows.Add(new DngnDataRow(id, sprID, modLv, eliteStage, name, des, dropType, bsMoney, bsExp, bsEqp, bsMat));
-		}
-
-		public DngnDataRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of DngnData");
-				return null;
-			}
-			return Rows[i];
+			addRow(id, new DngnDataRow(id, sprID, modLv, eliteStage, name, des, dropType, bsMoney, bsExp, bsEqp, bsMat));
 		}
 	}
 }

@@ -1,17 +1,12 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
 	/// Enemy growth per class and difficulty: the id is EnemyDataRow._enemyClass + _classVal[d].
 	/// growthRate holds STR, VIT, MAG, RES, AGI, DEX, LUC.
 	/// </summary>
-	public sealed class EnemyClassData
+	public sealed class EnemyClassData : Google2uTable<EnemyClassDataRow>
 	{
 		public static EnemyClassData Instance { get; } = new EnemyClassData();
-		public List<EnemyClassDataRow> Rows = new List<EnemyClassDataRow>();
-		List<string> rowNames = new List<string>();
 
 		EnemyClassData()
 		{
@@ -40,19 +35,7 @@ namespace Google2u
 
 		void add(string id, string name, string growthRate)
 		{
-			rowNames.Add(id);
-			Rows.Add(new EnemyClassDataRow(id, name, growthRate));
-		}
-
-		public EnemyClassDataRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of EnemyClassData");
-				return null;
-			}
-			return Rows[i];
+			addRow(id, new EnemyClassDataRow(id, name, growthRate));
 		}
 	}
 }

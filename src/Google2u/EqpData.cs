@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
@@ -9,11 +6,9 @@ namespace Google2u
 	/// phyType, elmType, reqName, reqVal, statsName, statsVal (the first is the main stat), modType,
 	/// modVal, matType (MatType index), matQty, invLimit, craftCost, maxForgeLv.
 	/// </summary>
-	public sealed class EqpData
+	public sealed class EqpData : Google2uTable<EqpDataRow>
 	{
 		public static EqpData Instance { get; } = new EqpData();
-		public List<EqpDataRow> Rows = new List<EqpDataRow>();
-		List<string> rowNames = new List<string>();
 
 		EqpData()
 		{
@@ -60,19 +55,7 @@ namespace Google2u
 
 		void add(string eqpID, string index, string sprID, string name, string des, string basePrice, string dropType, string mainType, string subType, string eqpPart, string hand, string phyType, string elmType, string reqName, string reqVal, string statsName, string statsVal, string modType, string modVal, string matType, string matQty, string invLimit, string craftCost, string maxForgeLv)
 		{
-			rowNames.Add(eqpID);
-			Rows.Add(new EqpDataRow(eqpID, index, eqpID, sprID, name, des, basePrice, dropType, mainType, subType, eqpPart, hand, phyType, elmType, reqName, reqVal, statsName, statsVal, modType, modVal, matType, matQty, invLimit, craftCost, maxForgeLv));
-		}
-
-		public EqpDataRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of EqpData");
-				return null;
-			}
-			return Rows[i];
+			addRow(eqpID, new EqpDataRow(eqpID, index, eqpID, sprID, name, des, basePrice, dropType, mainType, subType, eqpPart, hand, phyType, elmType, reqName, reqVal, statsName, statsVal, modType, modVal, matType, matQty, invLimit, craftCost, maxForgeLv));
 		}
 	}
 }

@@ -1,16 +1,11 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
 	/// UI texts by key, "ja|en" (LangType order). Keys ending in _int are format strings with {0}.
 	/// </summary>
-	public sealed class LangData
+	public sealed class LangData : Google2uTable<LangDataRow>
 	{
 		public static LangData Instance { get; } = new LangData();
-		public List<LangDataRow> Rows = new List<LangDataRow>();
-		List<string> rowNames = new List<string>();
 
 		LangData()
 		{
@@ -188,19 +183,7 @@ namespace Google2u
 
 		void add(string id, string lang)
 		{
-			rowNames.Add(id);
-			Rows.Add(new LangDataRow(id, lang));
-		}
-
-		public LangDataRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of LangData");
-				return null;
-			}
-			return Rows[i];
+			addRow(id, new LangDataRow(id, lang));
 		}
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
@@ -10,11 +7,9 @@ namespace Google2u
 	/// SubStatsType values; weapon skills are indexed by SubEqpType; giveBadStatus 0-3 and
 	/// preventBadStatus / antiBadStatus 0-4 are Stun, Poison, Paralysis, Silent and all.
 	/// </summary>
-	public sealed class PSklData
+	public sealed class PSklData : Google2uTable<PSklDataRow>
 	{
 		public static PSklData Instance { get; } = new PSklData();
-		public List<PSklDataRow> Rows = new List<PSklDataRow>();
-		List<string> rowNames = new List<string>();
 
 		PSklData()
 		{
@@ -98,19 +93,7 @@ namespace Google2u
 
 		void add(string sklTag, string sklIndex, string cat, string rarity, string tier, string name, string des)
 		{
-			rowNames.Add(sklTag + sklIndex);
-			Rows.Add(new PSklDataRow(sklTag + sklIndex, sklTag, sklIndex, cat, rarity, tier, name, des));
-		}
-
-		public PSklDataRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of PSklData");
-				return null;
-			}
-			return Rows[i];
+			addRow(sklTag + sklIndex, new PSklDataRow(sklTag + sklIndex, sklTag, sklIndex, cat, rarity, tier, name, des));
 		}
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
@@ -8,11 +5,9 @@ namespace Google2u
 	/// statsType, rangeType, targetType, addFxType, addFxVal, phyType, elmType, trigRate, hitNum,
 	/// sklVal (power %), cooldown. Common0 is the players' attack and Common1 the enemies'.
 	/// </summary>
-	public sealed class SklData
+	public sealed class SklData : Google2uTable<SklDataRow>
 	{
 		public static SklData Instance { get; } = new SklData();
-		public List<SklDataRow> Rows = new List<SklDataRow>();
-		List<string> rowNames = new List<string>();
 
 		SklData()
 		{
@@ -78,19 +73,7 @@ namespace Google2u
 
 		void add(string uid, string sort, string name, string des, string sprID, string actType, string statsType, string rangeType, string targetType, string addFxType, string addFxVal, string phyType, string elmType, string trigRate, string hitNum, string sklVal, string cooldown)
 		{
-			rowNames.Add(uid);
-			Rows.Add(new SklDataRow(uid, sort, uid, name, des, sprID, actType, statsType, rangeType, targetType, addFxType, addFxVal, phyType, elmType, trigRate, hitNum, sklVal, cooldown));
-		}
-
-		public SklDataRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of SklData");
-				return null;
-			}
-			return Rows[i];
+			addRow(uid, new SklDataRow(uid, sort, uid, name, des, sprID, actType, statsType, rangeType, targetType, addFxType, addFxVal, phyType, elmType, trigRate, hitNum, sklVal, cooldown));
 		}
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
@@ -8,11 +5,9 @@ namespace Google2u
 	/// of its elite stage (5) and of its boss stage (11). Clearing a stage unlocks the next one, and
 	/// the last stage unlocks stage 0 of the next dungeon (_unlockDngn/_unlockStage are parallel).
 	/// </summary>
-	public sealed class StageData
+	public sealed class StageData : Google2uTable<StageDataRow>
 	{
 		public static StageData Instance { get; } = new StageData();
-		public List<StageDataRow> Rows = new List<StageDataRow>();
-		List<string> rowNames = new List<string>();
 
 		StageData()
 		{
@@ -71,19 +66,7 @@ namespace Google2u
 
 		void add(string id, string dngnID, string stageID, string unlockDngn, string unlockStage, string name, string stageLv, string floorNum, string enmNum, string enemy, string bossParty, string bossPos)
 		{
-			rowNames.Add(id);
-			Rows.Add(new StageDataRow(id, dngnID, stageID, unlockDngn, unlockStage, name, stageLv, floorNum, enmNum, enemy, bossParty, bossPos));
-		}
-
-		public StageDataRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of StageData");
-				return null;
-			}
-			return Rows[i];
+			addRow(id, new StageDataRow(id, dngnID, stageID, unlockDngn, unlockStage, name, stageLv, floorNum, enmNum, enemy, bossParty, bossPos));
 		}
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Google2u
 {
 	/// <summary>
@@ -8,11 +5,9 @@ namespace Google2u
 	/// SubStatsType, ModType, SklModType, EqpRequirement, SubEqpType, TargetType, RangeType and
 	/// the BuffType effects that skills add.
 	/// </summary>
-	public sealed class StatsStr
+	public sealed class StatsStr : Google2uTable<StatsStrRow>
 	{
 		public static StatsStr Instance { get; } = new StatsStr();
-		public List<StatsStrRow> Rows = new List<StatsStrRow>();
-		List<string> rowNames = new List<string>();
 
 		StatsStr()
 		{
@@ -116,19 +111,7 @@ namespace Google2u
 
 		void add(string id, string name)
 		{
-			rowNames.Add(id);
-			Rows.Add(new StatsStrRow(id, name));
-		}
-
-		public StatsStrRow GetRow(string id)
-		{
-			int i = rowNames.IndexOf(id);
-			if (i < 0)
-			{
-				Debug.LogError(id + " is not a row of StatsStr");
-				return null;
-			}
-			return Rows[i];
+			addRow(id, new StatsStrRow(id, name));
 		}
 	}
 }
