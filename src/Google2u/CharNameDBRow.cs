@@ -31,7 +31,7 @@ namespace Google2u
 		{
 			switch (index)
 			{
-				case 0: return _name.ToString();
+				case 0: return string.Join("|", _name);
 				case 1: return _initClass;
 			}
 			return string.Empty;

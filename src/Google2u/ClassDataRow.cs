@@ -235,32 +235,32 @@ public class ClassDataRow : IGoogle2uRow
 			__outputStr = _rarity.ToString();
 			break;
 		case 2:
-			// For a list column, the result is whatever List<T>.ToString() produces.
-			__outputStr = _name.ToString();
+			// A list column is joined back with the separator its cell was split on.
+			__outputStr = string.Join("|", _name);
 			break;
 		case 3:
-			__outputStr = _des.ToString();
+			__outputStr = string.Join("|", _des);
 			break;
 		case 4:
-			__outputStr = _growthRate.ToString();
+			__outputStr = string.Join(",", _growthRate);
 			break;
 		case 5:
-			__outputStr = _reqClass.ToString();
+			__outputStr = string.Join("|", _reqClass);
 			break;
 		case 6:
-			__outputStr = _reqLv.ToString();
+			__outputStr = string.Join(",", _reqLv);
 			break;
 		case 7:
-			__outputStr = _reqBalance.ToString();
+			__outputStr = string.Join(",", _reqBalance);
 			break;
 		case 8:
-			__outputStr = _activeSkl.ToString();
+			__outputStr = string.Join("|", _activeSkl);
 			break;
 		case 9:
-			__outputStr = _pSklCat.ToString();
+			__outputStr = string.Join("|", _pSklCat);
 			break;
 		case 10:
-			__outputStr = _pSklVal.ToString();
+			__outputStr = string.Join(",", _pSklVal);
 			break;
 		}
 		return __outputStr;
@@ -282,31 +282,31 @@ public class ClassDataRow : IGoogle2uRow
 			__outputStr = _rarity.ToString();
 			break;
 		case "name":
-			__outputStr = _name.ToString();
+			__outputStr = string.Join("|", _name);
 			break;
 		case "des":
-			__outputStr = _des.ToString();
+			__outputStr = string.Join("|", _des);
 			break;
 		case "growthRate":
-			__outputStr = _growthRate.ToString();
+			__outputStr = string.Join(",", _growthRate);
 			break;
 		case "reqClass":
-			__outputStr = _reqClass.ToString();
+			__outputStr = string.Join("|", _reqClass);
 			break;
 		case "reqLv":
-			__outputStr = _reqLv.ToString();
+			__outputStr = string.Join(",", _reqLv);
 			break;
 		case "reqBalance":
-			__outputStr = _reqBalance.ToString();
+			__outputStr = string.Join(",", _reqBalance);
 			break;
 		case "activeSkl":
-			__outputStr = _activeSkl.ToString();
+			__outputStr = string.Join("|", _activeSkl);
 			break;
 		case "pSklCat":
-			__outputStr = _pSklCat.ToString();
+			__outputStr = string.Join("|", _pSklCat);
 			break;
 		case "pSklVal":
-			__outputStr = _pSklVal.ToString();
+			__outputStr = string.Join(",", _pSklVal);
 			break;
 		}
 		return __outputStr;
@@ -322,15 +322,15 @@ public class ClassDataRow : IGoogle2uRow
 		// space.
 		__outputStr += "{index : " +  _index.ToString() + "} ";
 		__outputStr += "{rarity : " +  _rarity.ToString() + "} ";
-		__outputStr += "{name : " +  _name.ToString() + "} ";
-		__outputStr += "{des : " +  _des.ToString() + "} ";
-		__outputStr += "{growthRate : " +  _growthRate.ToString() + "} ";
-		__outputStr += "{reqClass : " +  _reqClass.ToString() + "} ";
-		__outputStr += "{reqLv : " +  _reqLv.ToString() + "} ";
-		__outputStr += "{reqBalance : " +  _reqBalance.ToString() + "} ";
-		__outputStr += "{activeSkl : " +  _activeSkl.ToString() + "} ";
-		__outputStr += "{pSklCat : " +  _pSklCat.ToString() + "} ";
-		__outputStr += "{pSklVal : " +  _pSklVal.ToString() + "} ";
+		__outputStr += "{name : " +  string.Join("|", _name) + "} ";
+		__outputStr += "{des : " +  string.Join("|", _des) + "} ";
+		__outputStr += "{growthRate : " +  string.Join(",", _growthRate) + "} ";
+		__outputStr += "{reqClass : " +  string.Join("|", _reqClass) + "} ";
+		__outputStr += "{reqLv : " +  string.Join(",", _reqLv) + "} ";
+		__outputStr += "{reqBalance : " +  string.Join(",", _reqBalance) + "} ";
+		__outputStr += "{activeSkl : " +  string.Join("|", _activeSkl) + "} ";
+		__outputStr += "{pSklCat : " +  string.Join("|", _pSklCat) + "} ";
+		__outputStr += "{pSklVal : " +  string.Join(",", _pSklVal) + "} ";
 		return __outputStr;
 	}
 }

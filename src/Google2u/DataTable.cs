@@ -141,13 +141,13 @@ namespace Google2u
 				strData = this._eliteStage.ToString();
 				break;
 			case 3:
-				strData = this._name.ToString();
+				strData = string.Join("|", this._name);
 				break;
 			case 4:
-				strData = this._des.ToString();
+				strData = string.Join("|", this._des);
 				break;
 			case 5:
-				strData = this._dropType.ToString();
+				strData = string.Join("|", this._dropType);
 				break;
 			case 6:
 				strData = this._bsMoney.ToString();
@@ -181,13 +181,13 @@ namespace Google2u
 				strData = this._eliteStage.ToString();
 				break;
 			case "name":
-				strData = this._name.ToString();
+				strData = string.Join("|", this._name);
 				break;
 			case "des":
-				strData = this._des.ToString();
+				strData = string.Join("|", this._des);
 				break;
 			case "dropType":
-				strData = this._dropType.ToString();
+				strData = string.Join("|", this._dropType);
 				break;
 			case "bsMoney":
 				strData = this._bsMoney.ToString();
@@ -213,9 +213,9 @@ namespace Google2u
 			ret += "{sprID : " + this._sprID.ToString() + "} ";
 			ret += "{modLv : " + this._modLv.ToString() + "} ";
 			ret += "{eliteStage : " + this._eliteStage.ToString() + "} ";
-			ret += "{name : " + this._name.ToString() + "} ";
-			ret += "{des : " + this._des.ToString() + "} ";
-			ret += "{dropType : " + this._dropType.ToString() + "} ";
+			ret += "{name : " + string.Join("|", this._name) + "} ";
+			ret += "{des : " + string.Join("|", this._des) + "} ";
+			ret += "{dropType : " + string.Join("|", this._dropType) + "} ";
 			ret += "{bsMoney : " + this._bsMoney.ToString() + "} ";
 			ret += "{bsExp : " + this._bsExp.ToString() + "} ";
 			ret += "{bsEqp : " + this._bsEqp.ToString() + "} ";
@@ -279,10 +279,10 @@ namespace Google2u
 			switch (index)
 			{
 			case 0:
-				strData = this._name.ToString();
+				strData = string.Join("|", this._name);
 				break;
 			case 1:
-				strData = this._growthRate.ToString();
+				strData = string.Join(",", this._growthRate);
 				break;
 			}
 			return strData;
@@ -295,10 +295,10 @@ namespace Google2u
 			switch (colID)
 			{
 			case "name":
-				strData = this._name.ToString();
+				strData = string.Join("|", this._name);
 				break;
 			case "growthRate":
-				strData = this._growthRate.ToString();
+				strData = string.Join(",", this._growthRate);
 				break;
 			}
 			return strData;
@@ -309,8 +309,8 @@ namespace Google2u
 		public override string ToString()
 		{
 			string ret = string.Empty;
-			ret += "{name : " + this._name.ToString() + "} ";
-			ret += "{growthRate : " + this._growthRate.ToString() + "} ";
+			ret += "{name : " + string.Join("|", this._name) + "} ";
+			ret += "{growthRate : " + string.Join(",", this._growthRate) + "} ";
 			return ret;
 		}
 	}

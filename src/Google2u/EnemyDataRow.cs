@@ -236,42 +236,41 @@ namespace Google2u
 				ret = _enemyClass.ToString();
 				break;
 			case 3:
-				// List fields go through List.ToString, which yields the type name, not the
-				// elements; callers needing values must read the list fields directly.
-				ret = _classVal.ToString();
+				// List fields are joined back with the separator their cell was split on.
+				ret = string.Join(",", _classVal);
 				break;
 			case 4:
-				ret = _name.ToString();
+				ret = string.Join("|", _name);
 				break;
 			case 5:
 				ret = _expRate.ToString();
 				break;
 			case 6:
-				ret = _skl1.ToString();
+				ret = string.Join("|", _skl1);
 				break;
 			case 7:
-				ret = _skl2.ToString();
+				ret = string.Join("|", _skl2);
 				break;
 			case 8:
 				ret = _meleeSkl.ToString();
 				break;
 			case 9:
-				ret = _activeSkl.ToString();
+				ret = string.Join("|", _activeSkl);
 				break;
 			case 10:
-				ret = _powOffset.ToString();
+				ret = string.Join(",", _powOffset);
 				break;
 			case 11:
-				ret = _pSklTag.ToString();
+				ret = string.Join("|", _pSklTag);
 				break;
 			case 12:
-				ret = _pSklIndex.ToString();
+				ret = string.Join(",", _pSklIndex);
 				break;
 			case 13:
-				ret = _pSklTier.ToString();
+				ret = string.Join(",", _pSklTier);
 				break;
 			case 14:
-				ret = _res.ToString();
+				ret = string.Join(",", _res);
 				break;
 
 			}
@@ -298,40 +297,40 @@ namespace Google2u
 				ret = _enemyClass.ToString();
 				break;
 			case "classVal":
-				ret = _classVal.ToString();
+				ret = string.Join(",", _classVal);
 				break;
 			case "name":
-				ret = _name.ToString();
+				ret = string.Join("|", _name);
 				break;
 			case "expRate":
 				ret = _expRate.ToString();
 				break;
 			case "skl1":
-				ret = _skl1.ToString();
+				ret = string.Join("|", _skl1);
 				break;
 			case "skl2":
-				ret = _skl2.ToString();
+				ret = string.Join("|", _skl2);
 				break;
 			case "meleeSkl":
 				ret = _meleeSkl.ToString();
 				break;
 			case "activeSkl":
-				ret = _activeSkl.ToString();
+				ret = string.Join("|", _activeSkl);
 				break;
 			case "powOffset":
-				ret = _powOffset.ToString();
+				ret = string.Join(",", _powOffset);
 				break;
 			case "pSklTag":
-				ret = _pSklTag.ToString();
+				ret = string.Join("|", _pSklTag);
 				break;
 			case "pSklIndex":
-				ret = _pSklIndex.ToString();
+				ret = string.Join(",", _pSklIndex);
 				break;
 			case "pSklTier":
-				ret = _pSklTier.ToString();
+				ret = string.Join(",", _pSklTier);
 				break;
 			case "res":
-				ret = _res.ToString();
+				ret = string.Join(",", _res);
 				break;
 
 			}
@@ -341,26 +340,26 @@ namespace Google2u
 
 
 		/// <summary>
-		/// Produces "{name : value} " pairs for logging; list columns show only their type name
-		/// here as well.
+		/// Produces "{name : value} " pairs for logging; list columns show their joined
+		/// elements here as well.
 		/// </summary>
 		public override string ToString() {
 			string ret = string.Empty;
 			ret += "{index : " + _index.ToString() + "} ";
 			ret += "{sprID : " + _sprID.ToString() + "} ";
 			ret += "{enemyClass : " + _enemyClass.ToString() + "} ";
-			ret += "{classVal : " + _classVal.ToString() + "} ";
-			ret += "{name : " + _name.ToString() + "} ";
+			ret += "{classVal : " + string.Join(",", _classVal) + "} ";
+			ret += "{name : " + string.Join("|", _name) + "} ";
 			ret += "{expRate : " + _expRate.ToString() + "} ";
-			ret += "{skl1 : " + _skl1.ToString() + "} ";
-			ret += "{skl2 : " + _skl2.ToString() + "} ";
+			ret += "{skl1 : " + string.Join("|", _skl1) + "} ";
+			ret += "{skl2 : " + string.Join("|", _skl2) + "} ";
 			ret += "{meleeSkl : " + _meleeSkl.ToString() + "} ";
-			ret += "{activeSkl : " + _activeSkl.ToString() + "} ";
-			ret += "{powOffset : " + _powOffset.ToString() + "} ";
-			ret += "{pSklTag : " + _pSklTag.ToString() + "} ";
-			ret += "{pSklIndex : " + _pSklIndex.ToString() + "} ";
-			ret += "{pSklTier : " + _pSklTier.ToString() + "} ";
-			ret += "{res : " + _res.ToString() + "} ";
+			ret += "{activeSkl : " + string.Join("|", _activeSkl) + "} ";
+			ret += "{powOffset : " + string.Join(",", _powOffset) + "} ";
+			ret += "{pSklTag : " + string.Join("|", _pSklTag) + "} ";
+			ret += "{pSklIndex : " + string.Join(",", _pSklIndex) + "} ";
+			ret += "{pSklTier : " + string.Join(",", _pSklTier) + "} ";
+			ret += "{res : " + string.Join(",", _res) + "} ";
 			return ret;
 		}
    }

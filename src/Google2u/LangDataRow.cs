@@ -46,7 +46,7 @@ namespace Google2u
 			// Any index other than 0 returns an empty string rather than throwing.
 			switch (index)
 			{
-				case 0:val = _lang.ToString();break;
+				case 0:val = string.Join("|", _lang);break;
 			}
 			return val;
 		}
@@ -55,7 +55,7 @@ namespace Google2u
 			string val = string.Empty;
 			switch (colID)
 			{
-				case "lang":val = _lang.ToString();break;
+				case "lang":val = string.Join("|", _lang);break;
 			}
 			return val;
 		}
@@ -65,7 +65,7 @@ namespace Google2u
 		{
 			string val = string.Empty;
 			{
-				val += "{"+"lang : "+_lang.ToString()+"} ";
+				val += "{"+"lang : "+string.Join("|", _lang)+"} ";
 			}
 			return val;
 		}

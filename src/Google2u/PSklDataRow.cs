@@ -69,9 +69,9 @@ namespace Google2u
 				case 1: return _sklIndex.ToString();
 				case 2: return _cat;
 				case 3: return _rarity.ToString();
-				case 4: return _tier.ToString();
-				case 5: return _name.ToString();
-				case 6: return _des.ToString();
+				case 4: return string.Join(",", _tier);
+				case 5: return string.Join("|", _name);
+				case 6: return string.Join("|", _des);
 			}
 			return string.Empty;
 		}

@@ -226,12 +226,12 @@ namespace Google2u
 				}
 				case 2: // name
 				{
-					val = _name.ToString();
+					val = string.Join("|", _name);
 					break;
 				}
 				case 3: // des
 				{
-					val = _des.ToString();
+					val = string.Join("|", _des);
 					break;
 				}
 				case 4: // sprID
@@ -261,12 +261,12 @@ namespace Google2u
 				}
 				case 9: // addFxType
 				{
-					val = _addFxType.ToString();
+					val = string.Join("|", _addFxType);
 					break;
 				}
 				case 10: // addFxVal
 				{
-					val = _addFxVal.ToString();
+					val = string.Join(",", _addFxVal);
 					break;
 				}
 				case 11: // phyType
@@ -324,12 +324,12 @@ namespace Google2u
 				}
 				case "name": // name
 				{
-					val = _name.ToString();
+					val = string.Join("|", _name);
 					break;
 				}
 				case "des": // des
 				{
-					val = _des.ToString();
+					val = string.Join("|", _des);
 					break;
 				}
 				case "sprID": // sprID
@@ -359,12 +359,12 @@ namespace Google2u
 				}
 				case "addFxType": // addFxType
 				{
-					val = _addFxType.ToString();
+					val = string.Join("|", _addFxType);
 					break;
 				}
 				case "addFxVal": // addFxVal
 				{
-					val = _addFxVal.ToString();
+					val = string.Join(",", _addFxVal);
 					break;
 				}
 				case "phyType": // phyType
@@ -406,15 +406,15 @@ namespace Google2u
 			string val = string.Empty;
 			val = val + "{sort : " + this._sort.ToString() + "} ";
 			val = val + "{uid : " + this._uid.ToString() + "} ";
-			val = val + "{name : " + this._name.ToString() + "} ";
-			val = val + "{des : " + this._des.ToString() + "} ";
+			val = val + "{name : " + string.Join("|", this._name) + "} ";
+			val = val + "{des : " + string.Join("|", this._des) + "} ";
 			val = val + "{sprID : " + this._sprID.ToString() + "} ";
 			val = val + "{actType : " + this._actType.ToString() + "} ";
 			val = val + "{statsType : " + this._statsType.ToString() + "} ";
 			val = val + "{rangeType : " + this._rangeType.ToString() + "} ";
 			val = val + "{targetType : " + this._targetType.ToString() + "} ";
-			val = val + "{addFxType : " + this._addFxType.ToString() + "} ";
-			val = val + "{addFxVal : " + this._addFxVal.ToString() + "} ";
+			val = val + "{addFxType : " + string.Join("|", this._addFxType) + "} ";
+			val = val + "{addFxVal : " + string.Join(",", this._addFxVal) + "} ";
 			val = val + "{phyType : " + this._phyType.ToString() + "} ";
 			val = val + "{elmType : " + this._elmType.ToString() + "} ";
 			val = val + "{trigRate : " + this._trigRate.ToString() + "} ";

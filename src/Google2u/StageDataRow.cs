@@ -174,13 +174,13 @@ namespace Google2u
 					result = this._stageID.ToString();
 					break;
 				case 2:
-					result = this._unlockDngn.ToString();
+					result = string.Join(",", this._unlockDngn);
 					break;
 				case 3:
-					result = this._unlockStage.ToString();
+					result = string.Join(",", this._unlockStage);
 					break;
 				case 4:
-					result = this._name.ToString();
+					result = string.Join("|", this._name);
 					break;
 				case 5:
 					result = this._stageLv.ToString();
@@ -192,13 +192,13 @@ namespace Google2u
 					result = this._enmNum.ToString();
 					break;
 				case 8:
-					result = this._enemy.ToString();
+					result = string.Join("|", this._enemy);
 					break;
 				case 9:
-					result = this._bossParty.ToString();
+					result = string.Join("|", this._bossParty);
 					break;
 				case 10:
-					result = this._bossPos.ToString();
+					result = string.Join(",", this._bossPos);
 					break;
 			}
 			return result;
@@ -220,13 +220,13 @@ namespace Google2u
 					result = this._stageID.ToString();
 					break;
 				case "unlockDngn" :
-					result = this._unlockDngn.ToString();
+					result = string.Join(",", this._unlockDngn);
 					break;
 				case "unlockStage" :
-					result = this._unlockStage.ToString();
+					result = string.Join(",", this._unlockStage);
 					break;
 				case "name" :
-					result = this._name.ToString();
+					result = string.Join("|", this._name);
 					break;
 				case "stageLv" :
 					result = this._stageLv.ToString();
@@ -238,13 +238,13 @@ namespace Google2u
 					result = this._enmNum.ToString();
 					break;
 				case "enemy" :
-					result = this._enemy.ToString();
+					result = string.Join("|", this._enemy);
 					break;
 				case "bossParty" :
-					result = this._bossParty.ToString();
+					result = string.Join("|", this._bossParty);
 					break;
 				case "bossPos" :
-					result = this._bossPos.ToString();
+					result = string.Join(",", this._bossPos);
 					break;
 			}
 			return result;
@@ -258,15 +258,15 @@ namespace Google2u
 			string result = string.Empty;
 			result += "{dngnID : " + this._dngnID.ToString() + "} ";
 			result += "{stageID : " + this._stageID.ToString() + "} ";
-			result += "{unlockDngn : " + this._unlockDngn.ToString() + "} ";
-			result += "{unlockStage : " + this._unlockStage.ToString() + "} ";
-			result += "{name : " + this._name.ToString() + "} ";
+			result += "{unlockDngn : " + string.Join(",", this._unlockDngn) + "} ";
+			result += "{unlockStage : " + string.Join(",", this._unlockStage) + "} ";
+			result += "{name : " + string.Join("|", this._name) + "} ";
 			result += "{stageLv : " + this._stageLv.ToString() + "} ";
 			result += "{floorNum : " + this._floorNum.ToString() + "} ";
 			result += "{enmNum : " + this._enmNum.ToString() + "} ";
-			result += "{enemy : " + this._enemy.ToString() + "} ";
-			result += "{bossParty : " + this._bossParty.ToString() + "} ";
-			result += "{bossPos : " + this._bossPos.ToString() + "} ";
+			result += "{enemy : " + string.Join("|", this._enemy) + "} ";
+			result += "{bossParty : " + string.Join("|", this._bossParty) + "} ";
+			result += "{bossPos : " + string.Join(",", this._bossPos) + "} ";
 			return result;
 		}
 	}

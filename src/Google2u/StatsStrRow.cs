@@ -27,12 +27,12 @@ namespace Google2u
 
 		public string GetStringDataByIndex(int index)
 		{
-			return index == 0 ? _name.ToString() : string.Empty;
+			return index == 0 ? string.Join("|", _name) : string.Empty;
 		}
 
 		public string GetStringData(string colID)
 		{
-			return colID == "name" ? _name.ToString() : string.Empty;
+			return colID == "name" ? string.Join("|", _name) : string.Empty;
 		}
 	}
 }

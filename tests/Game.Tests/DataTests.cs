@@ -68,5 +68,13 @@ public class DataTests : GameTest
         Assert.Empty(row._des);
         Assert.Equal(new[] { 5, 10, 0 }, row._growthRate);
         Assert.Equal(2, Debug.errors.Count);
+
+        var skl = new SklDataRow("S", "1", "u", "Fire | Feu", "d", "2", "", "", "", "", "", "5,,7", "", "", "0.5", "1", "1", "1");
+        Assert.Equal("Fire|Feu", skl.GetStringData("name"));
+        Assert.Equal("Fire|Feu", skl[2]);
+        Assert.Contains("{addFxVal : 5,7}", skl.ToString());
+        var lang = new LangDataRow("L", "Hi|Salut");
+        Assert.Equal("Hi|Salut", lang.GetStringData("lang"));
+        Assert.Equal("{lang : Hi|Salut} ", lang.ToString());
     }
 }
