@@ -57,8 +57,9 @@ public class ActorImgCtrl : MonoBehaviour {
 	public void showActor()
 	{
 		// Finishes any running tween first so a fade or punch in progress cannot leave the sprite
-		// half-faded or offset.
+		// half-faded or offset, or hide the actor afterwards.
 		actorSpr.transform.DOComplete();
+		actorSpr.DOComplete();
 		gameObject.SetActive( true );
 
 		isIdling = true;
@@ -145,12 +146,12 @@ public class ActorImgCtrl : MonoBehaviour {
 	{
 		if( idleIndex >= idle.Count )
 		{
-			idleIndex = idle.Count - 2;
+			idleIndex = Mathf.Max( idle.Count - 2, 0 );
 			idleDir = -idleDir;
 		}
 		else if( idleIndex < 0 )
 		{
-			idleIndex = 1;
+			idleIndex = Mathf.Min( 1, idle.Count - 1 );
 			idleDir = -idleDir;
 		}
 

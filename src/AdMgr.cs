@@ -75,14 +75,15 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr> {
 	}
 
 	/// <summary>
-	/// Retries once after 30 seconds, and only when reachable; if offline at that moment no further
-	/// retry is scheduled until something else calls AdmobRequestVideo. The subscription is not
-	/// kept, so it cannot be cancelled.
+	/// Retries after 30 seconds when reachable; if offline at that moment, waits another 30 seconds.
+	/// The subscription is not kept, so it cannot be cancelled.
 	/// </summary>
 	public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
 		var d = Observable.Timer(TimeSpan.FromSeconds(30)).Subscribe(_ => {
 			if (tCheckInternet()) {
 				AdmobRequestVideo();
+			} else {
+				HandleRewardBasedVideoFailedToLoad(sender, args);
 			}
 		});
 	}

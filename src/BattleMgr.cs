@@ -91,6 +91,11 @@ public class BattleMgr : SingletonMonoBehaviour<BattleMgr>
         {
             isEscaped = true;
         }
+        // A stopped battle runs no further action, so its checks can't stop it again.
+        if (cDoAction != null)
+        {
+            StopCoroutine(cDoAction);
+        }
 
         // Experience from the current floor's enemies is added whenever the battle stops, on a
         // loss or escape as well as on a win, so floors already cleared keep their experience.
@@ -469,11 +474,10 @@ public class BattleMgr : SingletonMonoBehaviour<BattleMgr>
             return;
         }
 
-        // The escape check does not return, so the rest of this tick still runs after stopBattle
-        // has switched the state.
         if (isEscaped)
         {
             stopBattle(false, run: true);
+            return;
         }
 
         int min = 1;

@@ -92,10 +92,9 @@ public class CharAttr {
 		for (int i = 0; i <= 6; i++) {
 			dlStats[i] = 0.2f + (cdr._growthRate[i] * 0.4f);
 		}
-		// Derived stats are computed while crntLv is still at its default, and chp reads MHP
-		// afterward at the new level.
-		calcBattleStats();
+		// Derived stats are computed at the new level, and chp starts at that MHP.
 		crntLv = lv;
+		calcBattleStats();
 		nextExp = calcNextExp(crntLv);
 		crntExp = 0;
 		classLv[(int)classID] = lv;

@@ -35,13 +35,13 @@ public class CharBtnCtrl : MonoBehaviour, IPointerClickHandler {
         lvTMP.SetText(string.Empty);
         nameTMP.SetText(string.Empty);
         charImg.sprite = DBMgr.Instance.emptySpr;
-        sklImg.sprite = DBMgr.Instance.emptySpr;
         if(showForm) {
             formImg.sprite = DBMgr.Instance.emptySpr;
             formImg.gameObject.SetActive(false);
         }
         if(showEqp) {
             eqpTMP.SetText(string.Empty);
+            sklImg.sprite = DBMgr.Instance.emptySpr;
         }
     }
     public void setBtn(CharAttr ca) {

@@ -380,15 +380,14 @@ public class CharPnlCtrl : MonoBehaviour
 
     public void changeCharName()
     {
-        // Only an empty string is rejected. The name actually saved is read from the text
-        // component, not from nameInput.text.
+        // Only an empty string is rejected.
         if(nameInput.text == string.Empty)
         {
             ViewMgr.Instance.showAlartMsg(GameMgr.Instance.getLang("nameIsEmpty"), 0.1f);
         }
         else
         {
-            PlayerMgr.Instance.mCrntChar.charName = nameInput.textComponent.text;
+            PlayerMgr.Instance.mCrntChar.charName = nameInput.text;
             nameInput.textComponent.text = string.Empty;
             ViewMgr.Instance.updateCharPnl();
             showNameEditPnl(false);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -77,6 +78,7 @@ public class CharSelPnlCtrl : MonoBehaviour
         // Each page fills as many heroes as there are buttons. Buttons past the end of the
         // returned list are reset to empty.
         List<CharAttr> charList = new List<CharAttr>();
+        int charCount = PlayerMgr.Instance.charList.Count;
         switch (crntMode)
         {
             case CharSelMode.Form:
@@ -87,6 +89,7 @@ public class CharSelPnlCtrl : MonoBehaviour
 
             case CharSelMode.Rebirth:
                 charList = PlayerMgr.Instance.referCharListCanRebirth(crntPage, charBtns.Count);
+                charCount = PlayerMgr.Instance.charList.Count(x => PlayerMgr.Instance.canRebirth(x));
                 break;
         }
 
@@ -102,30 +105,30 @@ public class CharSelPnlCtrl : MonoBehaviour
             }
         }
 
-        // The page count is a ceiling division over the full hero list, even in Rebirth mode where
-        // the filtered list may be shorter. For example, 9 heroes on 4 buttons gives (9-1)/4+1 = 3
+        // The page count is a ceiling division over the mode's hero list, so Rebirth mode counts
+        // only the heroes who can be reborn. For example, 9 heroes on 4 buttons gives (9-1)/4+1 = 3
         // pages. With no heroes the count is 0, so the label reads "1 / 0".
-        if (PlayerMgr.Instance.charList.Count == 0)
+        if (charCount == 0)
         {
             maxPage = 0;
         }
         else
         {
-            maxPage = ((PlayerMgr.Instance.charList.Count - 1) / charBtns.Count) + 1;
+            maxPage = ((charCount - 1) / charBtns.Count) + 1;
         }
         pageTMP.SetText(string.Format("{0} / {1}", crntPage + 1, maxPage));
     }
 
     /// <summary>
-    /// Page with wrap-around. When maxPage is 0, the first check sets the page to -1 and the second
-    /// resets it to 0. maxPage is taken from the last refresh, so it may be out of date.
+    /// Page with wrap-around. When maxPage is 0, the page stays 0. maxPage is taken from the last
+    /// refresh, so it may be out of date.
     /// </summary>
     public void changeCrntPage(int num)
     {
         crntPage += num;
         if(crntPage < 0)
         {
-            crntPage = maxPage - 1;
+            crntPage = Mathf.Max(maxPage - 1, 0);
         }
 
         if(crntPage >= maxPage)

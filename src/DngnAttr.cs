@@ -235,9 +235,8 @@ public class DngnAttr
         // Dungeon 15 skips the boss mark.
         if (dngnID != 15)
         { // not final dnnn boss
-            // The boss counts as defeated when the dungeon after the current one is unlocked. This
-            // uses DngnMgr.crntDngnID, not this dungeon's id.
-            str += ((SingletonMonoBehaviour<DngnMgr>.Instance.dngnIsUnlocked((int)(SingletonMonoBehaviour<DngnMgr>.Instance.crntDngnID) + 1))) ? "<sprite=31>" : "<sprite=39>";
+            // The boss counts as defeated when the dungeon after this one is unlocked.
+            str += ((SingletonMonoBehaviour<DngnMgr>.Instance.dngnIsUnlocked(dngnID + 1))) ? "<sprite=31>" : "<sprite=39>";
             if (withDes)
             {
                 str += (SingletonMonoBehaviour<GameMgr>.Instance.getLang("defeatBoss")) + "\n";

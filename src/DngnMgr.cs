@@ -440,10 +440,10 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
         int currentTime = SingletonMonoBehaviour<SaveMgr>.Instance.tGetIdleTime(0);
         if (currentTime + sec > SingletonMonoBehaviour<SaveMgr>.Instance.getMaxIdleTime(0))
         {
-            // Only the part past the cap is stored in exceedIdleTime. Current time 3000 s, a
-            // 1-hour skip and a 5000 s cap give 3000 + 3600 - 5000 = 1600. A skip that stays under
+            // Only the part past the cap is added to exceedIdleTime. Current time 3000 s, a
+            // 1-hour skip and a 5000 s cap add 3000 + 3600 - 5000 = 1600. A skip that stays under
             // the cap leaves any earlier exceedIdleTime as it was.
-            exceedIdleTime = currentTime + sec - SingletonMonoBehaviour<SaveMgr>.Instance.getMaxIdleTime(0);
+            exceedIdleTime += currentTime + sec - SingletonMonoBehaviour<SaveMgr>.Instance.getMaxIdleTime(0);
         }
         SingletonMonoBehaviour<SaveMgr>.Instance.tRewindIdleTime(0, sec);
         idleInfoPnl.updatePnl(true);

@@ -122,6 +122,9 @@ public class IdentifyPnlCtrl : MonoBehaviour
         updateDesTMP();
         // Rerolled stats change price and mana, so both buttons are rebuilt.
         updateSellBtns();
+        SingletonMonoBehaviour<ViewMgr>.Instance.updateInvPnl();
+        SingletonMonoBehaviour<ViewMgr>.Instance.updateInvStats();
+        SingletonMonoBehaviour<SaveMgr>.Instance.safeSave();
         SingletonMonoBehaviour<ViewMgr>.Instance.showAlartMsg(SingletonMonoBehaviour<GameMgr>.Instance.getLang("reidentifyDone"), 0.5f);
     }
     //=====

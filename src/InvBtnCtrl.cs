@@ -37,12 +37,13 @@ public class InvBtnCtrl : MonoBehaviour, IPointerEnterHandler, IPointerClickHand
         gameObject.SetActive(true);
     }
     /// <summary>
-    /// Clears the item and shows the given text, but leaves the markers and visibility unchanged,
-    /// so earlier marker states can remain.
+    /// Clears the item and its markers and shows the given text, leaving visibility unchanged.
     /// </summary>
     public void emptyBtn(string str) {
         crntEqp = null;
         nameTMP.SetText(str);
+        eqpImg.SetActive(false);
+        lockImg.SetActive(false);
     }
 
     //_ ----------------------------------

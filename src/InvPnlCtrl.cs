@@ -168,7 +168,9 @@ public class InvPnlCtrl : MonoBehaviour
         {
             SingletonMonoBehaviour<PlayerMgr>.Instance.sellEqp(crntEqp, true);
             hideAllMenuPnl();
-            updateInvBtns();
+            // The item has left the list, so the pages are counted again.
+            setPnl(crntMode);
+            changeCrntPage(0);
             SingletonMonoBehaviour<ViewMgr>.Instance.updateInvStats();
             initDesTMP();
             SingletonMonoBehaviour<SaveMgr>.Instance.safeSave();
@@ -179,7 +181,8 @@ public class InvPnlCtrl : MonoBehaviour
             if (SingletonMonoBehaviour<PlayerMgr>.Instance.convertMana(crntEqp, true))
             {
                 hideAllMenuPnl();
-                updateInvBtns();
+                setPnl(crntMode);
+                changeCrntPage(0);
                 SingletonMonoBehaviour<ViewMgr>.Instance.updateInvStats();
                 initDesTMP();
                 SingletonMonoBehaviour<SaveMgr>.Instance.safeSave();

@@ -186,7 +186,7 @@ public class MainPnlCtrl : MonoBehaviour
             {
                 updateTimeRewardView(i + 1);
             }
-        });
+        }).AddTo(gameObject);
 
         //_/_/_/_/_/_/_/_/_/_/
         //_/_/_/ AdPnl広告フリータイマー
@@ -196,7 +196,7 @@ public class MainPnlCtrl : MonoBehaviour
             .Subscribe(x =>
             {
                 updateVideoAdTMP();
-            });
+            }).AddTo(gameObject);
 
         // ヘルプボタンを押した時
         helpBtn.OnClickAsObservable().Subscribe(x =>
@@ -295,8 +295,8 @@ public class MainPnlCtrl : MonoBehaviour
                 else
                 {
                     List<EqpAttr> _eqps = new List<EqpAttr>();
-                    // Five equipment items are all created first and then added, which relies on
-                    // the full-inventory check above leaving room for all five.
+                    // Five equipment items are all created first and then added; like battle loot,
+                    // they may take an inventory that isn't full past its cap.
                     for (int i = 0; i < 5; i++)
                     {
                         _eqps.Add(SingletonMonoBehaviour<DngnMgr>.Instance.createRandomIdleEqp(true));

@@ -106,9 +106,9 @@ public class MenuPnlCtrl : MonoBehaviour
     public void showBackBtn(bool isOn = true) { backBtn.gameObject.SetActive(isOn); }
 
     /// <summary>
-    /// The menu is reset to the root whenever it is disabled, so it always reopens on the root.
+    /// The menu is reset to the root whenever it is enabled, so it always reopens on the root.
     /// </summary>
-    public void OnDisable() { showMenuCG(); }
+    public void OnEnable() { showMenuCG(); }
 
 
     [ContextMenu("ResetInspector")]

@@ -476,7 +476,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
         return ans;
     }
 
-    bool canRebirth(CharAttr ca)
+    public bool canRebirth(CharAttr ca)
     {
         return getRebirthList(ca).Any(x => x.canRebirth);
     }

@@ -512,7 +512,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 		string tag = "timeStamp";
 
 		// In ticks rather than seconds, so that of two saves made within one second the later wins.
-		long timeStamp = DateTime.Now.Ticks;
+		long timeStamp = DateTime.UtcNow.Ticks;
 		ES2.Save( timeStamp, saveTags[slot] + "?tag=" + tag );
 	}
 
@@ -613,7 +613,8 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 	public void debugIdleStartTime( long rewind )
 	{
 		long crntTime = tGetCrntTime();
-		tSaveCommonData<long>( settingSaveTag, "idleTime", crntTime - rewind );
+		idleStartTime[0] = crntTime - rewind;
+		tSaveCommonData<long>( settingSaveTag, "idleTime0", idleStartTime[0] );
 	}
 
 	/*** COMMON ***/
@@ -680,8 +681,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 
 	public long tGetCrntTime()
 	{
-		// Seconds since 1970 counted from local time, so a clock or time-zone change on the device
-		// shifts every idle duration.
-		return (long)( DateTime.Now - UnixEpoch ).TotalSeconds;
+		// Seconds since 1970 in UTC, so a daylight-saving or time-zone change shifts no idle duration.
+		return (long)( DateTime.UtcNow - UnixEpoch ).TotalSeconds;
 	}
 }

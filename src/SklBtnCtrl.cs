@@ -11,7 +11,7 @@ using UnityEngine.Networking;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 
-public class SklBtnCtrl : MonoBehaviour, IPointerClickHandler
+public class SklBtnCtrl : MonoBehaviour, IPointerEnterHandler, IPointerClickHandler
 {
 	public TextMeshProUGUI nameTMP;
 	public string crntSklID;

@@ -51,10 +51,10 @@ public class StateMachine<T> where T : struct
     {
         // Compares with the current state, not a pending one. A new call cancels any delayed
         // switch still waiting, so the latest call wins.
-        if (this.crntState.Equals(key)) return;
-
         // 若Timer正在作用，停掉
         if (delayTimer != null) delayTimer.Dispose();
+        if (this.crntState.Equals(key)) return;
+
         if (delay == .0f)
         {
             SetStateAndWait(key, wait);
@@ -83,6 +83,7 @@ public class StateMachine<T> where T : struct
         crntSB = stateTable[key];
         this.crntState = key;
 
+        if (waitTimer != null) waitTimer.Dispose();
         waitTimer = Observable.Timer(System.TimeSpan.FromSeconds(wait))
             .Subscribe(w =>{
                 crntSB.Start();

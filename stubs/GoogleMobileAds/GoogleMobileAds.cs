@@ -1,7 +1,7 @@
-// Stand-in for Google Mobile Ads (AdMob, GoogleMobileAds.Api): ads load at once, and Show plays at once and reports the ad as rewarded and closed.
+// Stand-in for Google Mobile Ads (AdMob, GoogleMobileAds.Api): ads load at once (a rewarded video fails on a later frame while offline), and Show plays at once and reports the ad as rewarded and closed.
 using System;
 
-#pragma warning disable CS0067 // the failure and leave events are never raised: loading never fails
+#pragma warning disable CS0067 // the interstitial's failure and leave events are never raised
 
 namespace GoogleMobileAds.Api {
 	public static class MobileAds {
@@ -68,7 +68,10 @@ namespace GoogleMobileAds.Api {
 		public event EventHandler<EventArgs> OnAdClosed;
 
 		RewardBasedVideoAd() { }
-		public void LoadAd(AdRequest request, string adUnitId) { isLoaded = true; }
+		public void LoadAd(AdRequest request, string adUnitId) {
+			isLoaded = UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable;
+			if (!isLoaded) UnityEngine.EngineLoop.schedule(0, () => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs()));
+		}
 		public bool IsLoaded() { return isLoaded; }
 
 		public void Show() {

@@ -175,6 +175,20 @@ public class BattleTests : GameTest
         Assert.Equal(0, dngn.dngnList[0].enemyFlg[0]);
         Assert.Equal(0, dngn.dngnList[0].stageUnlockFlg[0]);
         Assert.Equal(-1, dngn.dngnList[0].stageUnlockFlg[1]);
+
+        // An escape at any moment of a round ends the battle once.
+        setStats(0, 100000);
+        for (int f = 0; f < 30; f++)
+        {
+            tap("BtlResultPnlCtrl.closePnl");
+            fight(0, 0);
+            for (int i = 0; i < f; i++) UnityEngine.EngineLoop.runFrame();
+            m = mark;
+            tap("BattlePnlCtrl.exitBtn");
+            waitResult();
+            scene.wait(2);
+            Assert.Single(scene.output.Skip(m), l => l.StartsWith("BtlResultPnlCtrl.rewardTMP"));
+        }
         Assert.Empty(UnityEngine.Debug.errors);
     }
 

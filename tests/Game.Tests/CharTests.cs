@@ -66,12 +66,22 @@ public class CharTests : GameTest
         Assert.Equal(3600, player.moneyNum);
         Assert.Equal(old.Count, player.hireList.Count);
         Assert.DoesNotContain(player.hireList, x => old.Any(o => o.charUID == x.charUID));
+
+        // A character made at a higher level gets that level's battle stats and full HP.
+        var high = new CharAttr();
+        high.setAttr(0, 10);
+        int mhp = high.getStats(MainStatsType.MHP);
+        Assert.Equal(mhp, high.chp);
+        high.calcBattleStats();
+        Assert.Equal(mhp, high.getStats(MainStatsType.MHP));
     }
 
     [Fact]
     public void formationPlacesMovesTakesOutAndIsSaved()
     {
         startGame();
+        // A party slot shows no equipment, so its skill image may be left unwired.
+        get<CharMenuPnlCtrl>().partyBtns[5].sklImg = null;
         hire(2);
         var a = player.charList[0];
         var b = player.charList[1];
@@ -102,6 +112,7 @@ public class CharTests : GameTest
         Assert.Equal(a.charUID, p.charUID);
         Assert.Equal(4, p.partyPos);
         Assert.Same(p, player.charList[0]);
+        Assert.Empty(UnityEngine.Debug.errors);
     }
 
     [Fact]

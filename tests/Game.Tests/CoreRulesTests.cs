@@ -29,6 +29,35 @@ public class CoreRulesTests : GameTest
 
         fsm.CheckAndSetState(State.Init, State.Wait);
         Assert.Equal(State.Elapse, fsm.GetState());
+
+        // Two switches before a start runs start only the newer state, once; asking for the
+        // current state cancels a delayed switch.
+        fsm.Add(State.Action, () => log.Add("action"));
+        fsm.SetState(State.Init);
+        fsm.SetState(State.Action);
+        EngineLoop.step(0.5f);
+        Assert.Equal(new[] { "init", "elapse", "action" }, log);
+        fsm.SetState(State.Init, 1f);
+        fsm.SetState(State.Action);
+        EngineLoop.step(1.5f);
+        Assert.Equal(State.Action, fsm.GetState());
+    }
+
+    [Fact]
+    public void actorShownDuringItsHideFadeStaysAndASingleIdleSpriteLoops()
+    {
+        EngineLoop.reset();
+        var actor = new GameObject("actor").AddComponent<ActorImgCtrl>();
+        actor.actorSpr = new GameObject("spr").AddComponent<UnityEngine.UI.Image>();
+        actor.idle = new List<Sprite> { new Sprite() };
+        EngineLoop.step(1f);
+        Assert.Empty(Debug.errors);
+        actor.hideActor();
+        EngineLoop.step(0.2f);
+        actor.showActor();
+        EngineLoop.step(0.5f);
+        Assert.True(actor.gameObject.activeSelf);
+        Assert.Equal(Color.white, actor.actorSpr.color);
     }
 
     [Fact]

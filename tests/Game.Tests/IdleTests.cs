@@ -147,6 +147,11 @@ public class IdleTests : GameTest
         tap("MainPnlCtrl.showIdleRewardBtn", "MainPnlCtrl.collectIdleRewardBtn");
         Assert.Equal(money + 20 * 480, player.moneyNum);
         Assert.Equal(0, dngn.exceedIdleTime);
+
+        // A second skip past the cap adds to what lies beyond it.
+        dngn.skipIdle(8);
+        dngn.skipIdle(8);
+        Assert.InRange(save.tGetIdleTime(0) + dngn.exceedIdleTime, 16 * 3600, 16 * 3600 + 2);
     }
 
     [Fact]
@@ -217,12 +222,21 @@ public class IdleTests : GameTest
         scene.wait(1);
         Assert.True(main.videoAdBtn.interactable);
         int stones = player.stoneNum[0], shards = player.shardNum;
+        Application.internetReachability = NetworkReachability.NotReachable;
         tap("MainPnlCtrl.videoAdBtn");
         Assert.Equal(stones + PlayerMgr.videoAdStoneNum, player.stoneNum[0]);
         Assert.Equal(shards + PlayerMgr.videoAdShardNum, player.shardNum);
         Assert.False(main.videoAdBtn.interactable);
         Assert.StartsWith(lang("searchStone"), text("MainPnlCtrl.videoAdMsgTMP"));
         scene.wait(1);
+
+        // The next video fails to load offline and is tried again until the device is back online.
+        var ads = get<AdMgr>();
+        scene.wait(30);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Assert.False(ads.VideoAdIsReady);
+        scene.wait(31);
+        Assert.True(ads.VideoAdIsReady);
 
         startGame();
         Assert.Equal(stones + 1, player.stoneNum[0]);
