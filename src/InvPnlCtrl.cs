@@ -170,7 +170,6 @@ public class InvPnlCtrl : MonoBehaviour
             hideAllMenuPnl();
             // The item has left the list, so the pages are counted again.
             setPnl(crntMode);
-            changeCrntPage(0);
             SingletonMonoBehaviour<ViewMgr>.Instance.updateInvStats();
             initDesTMP();
             SingletonMonoBehaviour<SaveMgr>.Instance.safeSave();
@@ -182,7 +181,6 @@ public class InvPnlCtrl : MonoBehaviour
             {
                 hideAllMenuPnl();
                 setPnl(crntMode);
-                changeCrntPage(0);
                 SingletonMonoBehaviour<ViewMgr>.Instance.updateInvStats();
                 initDesTMP();
                 SingletonMonoBehaviour<SaveMgr>.Instance.safeSave();
@@ -304,6 +302,8 @@ public class InvPnlCtrl : MonoBehaviour
             case InvPnlMode.Eqp: { maxPage = SingletonMonoBehaviour<PlayerMgr>.Instance.getEqpListMaxPage(SingletonMonoBehaviour<PlayerMgr>.Instance.mCrntEqpPart, invBtns.Count, false); }break;
             case InvPnlMode.Unknown: { maxPage = SingletonMonoBehaviour<PlayerMgr>.Instance.getEqpListMaxPage(EqpPart.None, invBtns.Count, true); }break;
         }
+        // A page left empty by a sale wraps to the first, as paging does.
+        if (crntPage >= maxPage) crntPage = 0;
 
         // Equip appears only in Eqp mode. Unknown mode hides lock, organize and reinforce, because
         // its items are handled through identification.
