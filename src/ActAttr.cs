@@ -167,18 +167,18 @@ public class ActAttr {
                         if(statsType==MainStatsType.PATK && actor.hasPSkl("phyConvert")){
                             int convPow = actor.getTotalPsklTierVal("phyConvert0");
                             float mainDmgPlus = convPow*0.01f;
-                            int sb = actor.getStats(MainStatsType.MATK);
-                            int extraDmg = Mathf.RoundToInt(sb*mainDmgPlus);
+                            int convStats = actor.getStats(MainStatsType.MATK);
+                            int extraDmg = Mathf.RoundToInt(convStats*mainDmgPlus);
                             totalExtraDmg += extraDmg;
-                            btStr += string.Format("{0} {1}:{2} {3}:{4} {5}:{6}\n", "phyConvert", "rate", mainDmgPlus, "convDmg", sb,  "extraDmg", totalExtraDmg);
+                            btStr += string.Format("{0} {1}:{2} {3}:{4} {5}:{6}\n", "phyConvert", "rate", mainDmgPlus, "convDmg", convStats,  "extraDmg", totalExtraDmg);
                         }
                         if(statsType==MainStatsType.MATK && actor.hasPSkl("magConvert")){
                             int convPow = actor.getTotalPsklTierVal("magConvert0");
                             float mainDmgPlus = convPow*0.01f;
-                            int sb = actor.getStats(MainStatsType.PATK);
-                            int extraDmg = Mathf.RoundToInt(sb*mainDmgPlus);
+                            int convStats = actor.getStats(MainStatsType.PATK);
+                            int extraDmg = Mathf.RoundToInt(convStats*mainDmgPlus);
                             totalExtraDmg += extraDmg;
-                            btStr += string.Format("{0} {1}:{2} {3}:{4}  {5}:{6}\n", "magConvert", "rate", mainDmgPlus, "convDmg", sb, "extraDmg", totalExtraDmg);
+                            btStr += string.Format("{0} {1}:{2} {3}:{4}  {5}:{6}\n", "magConvert", "rate", mainDmgPlus, "convDmg", convStats, "extraDmg", totalExtraDmg);
                         }
 
                         dval += totalExtraDmg;
@@ -235,7 +235,7 @@ public class ActAttr {
 
                         // actorType 0 uses the player damage formula. Every other type uses the
                         // enemy formula.
-                        if((int)actor.actorType == 0){
+                        if(actor.actorType == ActorType.Player){
                             dval = GameMgr.calcDmg(dval, defVal);
                             btStr += string.Format("player calc dmg:{0}\n", dval); 
                         }
@@ -403,8 +403,8 @@ public class ActAttr {
     /// Total power is the skill's base power plus the mastery power from equipment.
     /// </summary>
     public float tGetTotalPower(){
-        float tPow = (float)(basePow);
-        tPow += (float)(eqpMasteryPow);
+        float tPow = basePow;
+        tPow += eqpMasteryPow;
         return tPow;
     }
     /// <summary>
