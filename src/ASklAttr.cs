@@ -75,13 +75,11 @@ public class ASklAttr {
         return s;
     }
     public string getSklDes(){
-        string s = sdr._des[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()];
-        return s;
+        return sdr._des[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()];
     }
 
     public int getSklPower(){
-        int pwr = sdr._sklVal;
-        return pwr;
+        return sdr._sklVal;
     }
 
     private string getAllTypeIconStr(){
