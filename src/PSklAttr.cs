@@ -67,8 +67,7 @@ public class PSklAttr
         // The description format uses the tier value from psdr._tier. sklTier must be a valid
         // index into that array.
         string sklDes = string.Format(psdr._des[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()], psdr._tier[sklTier]);
-        string str = string.Format("{0}\n{1}", getSklName(), sklDes);
-        return str;
+        return string.Format("{0}\n{1}", getSklName(), sklDes);
     }
 
     /// <summary>
@@ -77,8 +76,6 @@ public class PSklAttr
     public PSklAttr Clone()
     {
         // Every field is a string or an int, so a shallow copy is enough.
-        PSklAttr clone = (PSklAttr)this.MemberwiseClone();
-
-        return clone;
+        return (PSklAttr)this.MemberwiseClone();
     }
 }
