@@ -32,7 +32,6 @@ public class BuffAttr
 
 
     public BuffAttr Clone(){
-        BuffAttr obj = (BuffAttr)this.MemberwiseClone();
-        return obj;
+        return (BuffAttr)this.MemberwiseClone();
     }
 }
