@@ -58,7 +58,7 @@ public class CharAttr {
 	}
 
 	public int ActionNum {
-		get { int ans = waitTime <= 0 ? 1 : 0; return ans; }
+		get { return waitTime <= 0 ? 1 : 0; }
 	}
 
 	public bool HasEqp {
@@ -107,7 +107,7 @@ public class CharAttr {
 
 	public void setAttrForEnemy(Google2u.EnemyDataRow edr, Google2u.EnemyClassDataRow eClass, int enemyLv) {
 		crntLv = enemyLv;
-		charName = $"{edr._name[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()]}";
+		charName = edr._name[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()];
 		sprID = edr._sprID;
 		for (int i = 0; i <= 6; i++) {
 			setStats(i, eClass._growthRate[i] + 2); //+2 for init value//
@@ -195,8 +195,7 @@ public class CharAttr {
 	//Interface//
 	public string getClassName() {
 		Google2u.ClassDataRow cdr = Google2u.ClassData.Instance.GetRow(classID.ToString());
-		string ans = $"<gradient=\"{GameMgr.rarityGrd[cdr._rarity]}\">{cdr._name[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()]}</gradient>";
-		return ans;
+		return $"<gradient=\"{GameMgr.rarityGrd[cdr._rarity]}\">{cdr._name[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()]}</gradient>";
 	}
 
 	public string getStatsStr() {
@@ -334,8 +333,7 @@ public class CharAttr {
 	}
 
 	public string getBalanceStr() {
-		string ans = SingletonMonoBehaviour<PlayerMgr>.Instance.getBalanceStr(balance);
-		return ans;
+		return SingletonMonoBehaviour<PlayerMgr>.Instance.getBalanceStr(balance);
 	}
 
 	//BSM//
@@ -455,7 +453,7 @@ public class CharAttr {
 			return 1f;
 		}
 		SubStatsType sst = GameMgr.tStrToEnum<SubStatsType>("r"+pType);
-		float ans = (float)getSubStats(sst) * 0.01f;
+		float ans = getSubStats(sst) * 0.01f;
 		ans = 1f - ans;
 		if (ans < 0.05f) {
 			ans = 0.05f;
@@ -468,7 +466,7 @@ public class CharAttr {
 			return 1f;
 		}
 		SubStatsType sst = GameMgr.tStrToEnum<SubStatsType>("r"+eType);
-		float ans = (float)getSubStats(sst) * 0.01f;
+		float ans = getSubStats(sst) * 0.01f;
 		ans = 1f - ans;
 		if (ans < 0.05f) {
 			ans = 0.05f;
@@ -493,8 +491,7 @@ public class CharAttr {
 	}
 
 	public int getStatsWithCoef(MainStatsType statsType, float coef) {
-		int ans = Mathf.FloorToInt(getStats(statsType) * coef);
-		return ans;
+		return Mathf.FloorToInt(getStats(statsType) * coef);
 	}
 
 	public string getPotentialStr() {
@@ -862,8 +859,7 @@ public class CharAttr {
 	public int getExtraEqpLv() {
 		int stId = getSubEqpTypeIndex();
 		if (stId == -1) { return 0; }
-		int ans = getTotalPsklTierVal("eqpMastery" + stId);
-		return ans;
+		return getTotalPsklTierVal("eqpMastery" + stId);
 	}
 
 	//chp//
@@ -923,8 +919,8 @@ public class CharAttr {
 				break;
 			}
 		}
-		float ansRate = (float)rate / 100f;
-		return Mathf.RoundToInt((float)getStats(MainStatsType.MHP) * ansRate);
+		float ansRate = rate / 100f;
+		return Mathf.RoundToInt(getStats(MainStatsType.MHP) * ansRate);
 	}
 
 	//Buff//
@@ -1164,7 +1160,7 @@ public class CharAttr {
 	}
 
 	public float getHpRate() {
-		return (float)chp / (float)getStats(MainStatsType.MHP);
+		return (float)chp / getStats(MainStatsType.MHP);
 	}
 
 	//Exp//
@@ -1216,8 +1212,7 @@ public class CharAttr {
 		for (int i = 0; i <= 6; i++) {
 			sumGrw += (dlStats[i] * 200f);
 		}
-		int ans = lv * (int)sumGrw;
-		return ans;
+		return lv * (int)sumGrw;
 	}
 
 	/// <summary>
@@ -1248,7 +1243,7 @@ public class CharAttr {
 	public string getCrntLvStr() {
 		string ans = crntLv.ToString();
 		if (IsMaxLv) {
-			ans = $"<#f40>" + ans;
+			ans = "<#f40>" + ans;
 		}
 		return ans;
 	}
@@ -1256,7 +1251,7 @@ public class CharAttr {
 	public string getExpStr() {
 		string ans = crntExp + "/" + nextExp;
 		if (IsMaxLv) {
-			ans = $"<#888>---";
+			ans = "<#888>---";
 		}
 		return ans;
 	}
