@@ -283,7 +283,7 @@ public class CharAttr {
 				for (int j = 0; j < eqpList[i].fixedModList.Count; j++) {
 					// Mod enum values 0..17 match MainStatsType by name, and anything higher
 					// matches SubStatsType by name. Renaming either enum breaks this lookup.
-					if ((int)eqpList[i].fixedModList[j] <= 17) { //EqpMod//
+					if (eqpList[i].fixedModList[j] <= ModType.CRD) { //EqpMod//
 						MainStatsType mst = GameMgr.tStrToEnum<MainStatsType>(eqpList[i].fixedModList[j].ToString());
 						eqpStats[(int)mst] += eqpList[i].fixedModVal[j];
 					} else { //SubEqpMod//
@@ -293,7 +293,7 @@ public class CharAttr {
 				}
 				//mod//
 				for (int j = 0; j < eqpList[i].modList.Count; j++) {
-					if ((int)eqpList[i].modList[j] <= 17) { //EqpMod//
+					if (eqpList[i].modList[j] <= ModType.CRD) { //EqpMod//
 						MainStatsType mst = GameMgr.tStrToEnum<MainStatsType>(eqpList[i].modList[j].ToString());
 						eqpStats[(int)mst] += eqpList[i].modVal[j];
 					} else { //SubEqpMod//
@@ -481,7 +481,7 @@ public class CharAttr {
 		string ans = val.ToString();
 		// The first eight sub stats are weapon mastery kept in hundredths. 250 shows as 2.50, and
 		// at maxEqpExp only the whole part shows, highlighted.
-		if ((int)subStatsType <= 7) {
+		if (subStatsType <= SubStatsType.BokLv) {
 			ans = $"{val / 100}<size=70%>.{(val % 100).ToString("00")}";
 			if (SingletonMonoBehaviour<PlayerMgr>.Instance.maxEqpExp <= val) {
 				ans = $"<#f40>{val / 100}";
