@@ -757,23 +757,23 @@ public class CharAttr {
 		}
 		//List of PSklUID belongs to equal or less than this class rarity//
 		Google2u.ClassDataRow cdr = Google2u.ClassData.Instance.GetRow(classID.ToString());
-		List<Google2u.PSklDataRow> pSklTier = new List<Google2u.PSklDataRow>();
+		List<Google2u.PSklDataRow> pSklPool = new List<Google2u.PSklDataRow>();
 		for(int i = 0; i < cdr._pSklCat.Count; i++) {
-			pSklTier.AddRange(Google2u.PSklData.Instance.Rows.Where(x => x._cat == cdr._pSklCat[i] && x._rarity <= cdr._pSklVal[i]).ToList());
+			pSklPool.AddRange(Google2u.PSklData.Instance.Rows.Where(x => x._cat == cdr._pSklCat[i] && x._rarity <= cdr._pSklVal[i]).ToList());
 		}
 		//Random select PSkl//
-		int sklRandom = UnityEngine.Random.Range(0, pSklTier.Count);
+		int sklRandom = UnityEngine.Random.Range(0, pSklPool.Count);
 		//Random select Tier from Rare-2 to Rare//
 		int pSklTierSelectRange = 2;
 		int tierRandom = UnityEngine.Random.Range(cdr._pSklVal[0]-pSklTierSelectRange, cdr._pSklVal[0]+1);
 		if(tierRandom < 0) {
 			tierRandom = 0;
-		} else if(tierRandom >= pSklTier[sklRandom]._tier.Count) {
-			tierRandom = pSklTier[sklRandom]._tier.Count-1;
+		} else if(tierRandom >= pSklPool[sklRandom]._tier.Count) {
+			tierRandom = pSklPool[sklRandom]._tier.Count-1;
 		}
 		//Add PSklAttr//
 		PSklAttr psa = new PSklAttr();
-		psa.setAttr(pSklTier[sklRandom]._sklTag, pSklTier[sklRandom]._sklIndex, tierRandom, pSklTier[sklRandom]._tier.Count - 1);
+		psa.setAttr(pSklPool[sklRandom]._sklTag, pSklPool[sklRandom]._sklIndex, tierRandom, pSklPool[sklRandom]._tier.Count - 1);
 		pSklList.Add(psa);
 		updatePassiveStats(); //Update PassiveList//
 		return true;
@@ -785,20 +785,20 @@ public class CharAttr {
 	/// are not refreshed here.
 	/// </summary>
 	public void addRandomPSkl(int maxRarity, int sklNum) {
-		List<Google2u.PSklDataRow> pSklTier = Google2u.PSklData.Instance.Rows.Where(x => x._rarity <= maxRarity).ToList();
+		List<Google2u.PSklDataRow> pSklPool = Google2u.PSklData.Instance.Rows.Where(x => x._rarity <= maxRarity).ToList();
 		List<Google2u.PSklDataRow> addedSkl = new List<Google2u.PSklDataRow>();
 		//Add Skl//
 		for (int i = 0; i < sklNum; i++) {
 			//Random select PSkl//
-			int sklRandom = UnityEngine.Random.Range(0, pSklTier.Count);
-			addedSkl.Add(pSklTier[sklRandom]);
-			pSklTier.RemoveAt(sklRandom);
+			int sklRandom = UnityEngine.Random.Range(0, pSklPool.Count);
+			addedSkl.Add(pSklPool[sklRandom]);
+			pSklPool.RemoveAt(sklRandom);
 		}
 		//Add PSklAttr//
 		for (int i = 0; i < sklNum; i++) {
-			int tierRandom = 0; //Base lv.1//
+			int initTier = 0; //Base lv.1//
 			PSklAttr psa = new PSklAttr();
-			psa.setAttr(addedSkl[i]._sklTag, addedSkl[i]._sklIndex, tierRandom, addedSkl[i]._tier.Count - 1);
+			psa.setAttr(addedSkl[i]._sklTag, addedSkl[i]._sklIndex, initTier, addedSkl[i]._tier.Count - 1);
 			pSklList.Add(psa);
 		}
 	}
