@@ -86,10 +86,9 @@ public class DngnAttr
     /// </summary>
     public string getDngnDes()
     {
-        string str = string.Format("" +
+        return string.Format("" +
             "<size=14>{0}</size>\n",
             dngnName);
-        return str;
     }
 
     public int getMoneyPerMinute(int minute)
