@@ -109,9 +109,9 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
         return dngnIsUnlocked(crntDngnID + 1);
     }
 
-    public bool unlockNextStage(int crntDngnID, int crntStage)
+    public bool unlockNextStage(int dngnID, int crntStage)
     {
-        if (crntDngnID < 0 || dngnList.Count <= crntDngnID)
+        if (dngnID < 0 || dngnList.Count <= dngnID)
         {
             return false;
         }
@@ -124,7 +124,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
         referCrntDngn().stageUnlockFlg[crntStage] = Mathf.Max(crntDifficulty + 1, referCrntDngn().stageUnlockFlg[crntStage]);
         referCrntDngn().enemyFlg[crntStage] = 0;
 
-        StageDataRow sdr = StageData.Instance.GetRow(string.Format("dngn{0}_{1}", crntDngnID, crntStage));
+        StageDataRow sdr = StageData.Instance.GetRow(string.Format("dngn{0}_{1}", dngnID, crntStage));
         if (sdr != null)
         {
             for (int i = 0; i < sdr._unlockDngn.Count; i++)
@@ -132,7 +132,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
                 // A dungeon only counts as new when it is some other dungeon and it is still
                 // locked. The check has to run before unlockStage, which would set isUnlocked and
                 // hide the change.
-                if (crntDngnID != sdr._unlockDngn[i] && !dngnList[sdr._unlockDngn[i]].isUnlocked)
+                if (dngnID != sdr._unlockDngn[i] && !dngnList[sdr._unlockDngn[i]].isUnlocked)
                 {
                     isNewDngn = true;
                 }
