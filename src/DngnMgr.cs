@@ -493,8 +493,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
             // Only the first crntIdleDngnID / 2 + 1 material types can drop, because Random.Range
             // with ints excludes its upper bound. Idle dungeon 5 gives range 0..2, so three types.
             // The same formula picks the material from a special enemy in getReward.
-            int ran = UnityEngine.Random.Range(0, crntIdleDngnID / 2 + 1);
-            idleMatList[ran]++;
+            idleMatList[UnityEngine.Random.Range(0, crntIdleDngnID / 2 + 1)]++;
         }
     }
 
@@ -640,8 +639,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
         // The int draw gives 1 to 4, so it picks one of the four enemy types whose values are 1 to
         // 4. The call returns None when no stage is free or the dungeon refuses.
         FoEType t = GameMgr.tIntToEnum<FoEType>(UnityEngine.Random.Range(1, 5)); //max四種
-        bool succ = dngnList[crntIdleDngnID].createRandomFOE(t);
-        if (succ)
+        if (dngnList[crntIdleDngnID].createRandomFOE(t))
         {
             return t;
         }
