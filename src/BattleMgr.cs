@@ -150,8 +150,7 @@ public class BattleMgr : SingletonMonoBehaviour<BattleMgr>
 
         for(int i =0; i < count; i++)
         {
-            string eID = crntSDR._enemy[Random.Range(0, crntSDR._enemy.Count)];
-            crntGainedExp += EnemyData.Instance.GetRow(eID)._expRate;
+            crntGainedExp += EnemyData.Instance.GetRow(crntSDR._enemy[Random.Range(0, crntSDR._enemy.Count)])._expRate;
         }
 
         DngnMgr.Instance.endBattle(dngnID, stageID, true);
@@ -179,9 +178,7 @@ public class BattleMgr : SingletonMonoBehaviour<BattleMgr>
     public float getCrntGainedExpRate()
     {
         // Each point of gained experience adds 1%; for example 50 experience gives a rate of 1.5.
-        float result = 1 + crntGainedExp * 0.01f;
-
-        return result;
+        return 1 + crntGainedExp * 0.01f;
     }
 
     public int getStageLv()
@@ -192,9 +189,7 @@ public class BattleMgr : SingletonMonoBehaviour<BattleMgr>
         }
         else
         {
-            int lv = crntSDR._stageLv + extraEnemyLv;
-
-            return lv;
+            return crntSDR._stageLv + extraEnemyLv;
         }
     }
 
@@ -366,11 +361,9 @@ public class BattleMgr : SingletonMonoBehaviour<BattleMgr>
                     attr.partyPos = tmpPos[i - 1];
                 }
 
-                string enemyID = crntSDR._enemy[Random.Range(0, crntSDR._enemy.Count)];
-                EnemyDataRow edr = EnemyData.Instance.GetRow(enemyID);
+                EnemyDataRow edr = EnemyData.Instance.GetRow(crntSDR._enemy[Random.Range(0, crntSDR._enemy.Count)]);
                 EnemyClassDataRow ecdr = EnemyClassData.Instance.GetRow(edr._enemyClass + edr._classVal[DngnMgr.Instance.crntDifficulty]);
-                int stageLv = getStageLv();
-                attr.setAttrForEnemy(edr, ecdr, stageLv);
+                attr.setAttrForEnemy(edr, ecdr, getStageLv());
                 attr.readyForBattle();
 
                 attr.actList[1].actName = edr._skl1[GameMgr.Instance.getLangIndex()];
@@ -399,11 +392,9 @@ public class BattleMgr : SingletonMonoBehaviour<BattleMgr>
             // _bossPos must have an entry for each _bossParty member at the same index.
             attr.partyPos = crntSDR._bossPos[i];
 
-            string eID = crntSDR._bossParty[i];
-            EnemyDataRow edr = EnemyData.Instance.GetRow(eID);
+            EnemyDataRow edr = EnemyData.Instance.GetRow(crntSDR._bossParty[i]);
             EnemyClassDataRow ecdr = EnemyClassData.Instance.GetRow(edr._enemyClass + edr._classVal[DngnMgr.Instance.crntDifficulty]);
-            int stageLv = getStageLv();
-            attr.setAttrForEnemy(edr, ecdr, stageLv);
+            attr.setAttrForEnemy(edr, ecdr, getStageLv());
             attr.readyForBattle();
 
             attr.actList[1].actName = edr._skl1[GameMgr.Instance.getLangIndex()];
