@@ -220,16 +220,13 @@ public class EqpAttr
 
     public string getRecipeStr()
     {
-        string str = string.Format("" +
+        return string.Format("" +
             "<style=Label>{0}</style> {1}\n" +
             "<style=Label>{2}</style> {3}<style=Label>/{4}</style>\n" +
             "<style=Label>{5}</style> {6}\n",
             SingletonMonoBehaviour<GameMgr>.Instance.getLang("ingredients"), getCraftMatStr(),
             SingletonMonoBehaviour<GameMgr>.Instance.getLang("craftLimit"), SingletonMonoBehaviour<PlayerMgr>.Instance.countEqp(this), this.invLimit,
             SingletonMonoBehaviour<GameMgr>.Instance.getLang("craftCost"), craftCost);
-
-        return str;
-
     }
     private string getCraftMatStr()
     {
@@ -377,7 +374,7 @@ public class EqpAttr
         if (withIcon) format = "<sprite={2}>" + format;
 
         format = string.Format(format,
-            this.HasFixedMod ? "<sprite=63>" + this.eqpName : this.eqpName, GameMgr.rarityGrd[(int)Rarity],
+            this.HasFixedMod ? "<sprite=63>" + this.eqpName : this.eqpName, GameMgr.rarityGrd[Rarity],
             this.sprID, this.cLv);
 
 
@@ -389,7 +386,7 @@ public class EqpAttr
 
         if (Rarity > 0)
         {
-            eqpIcon = string.Format("<gradient=\"{1}\">{0}</gradient>", eqpIcon, GameMgr.rarityGrd[(int)Rarity]);
+            eqpIcon = string.Format("<gradient=\"{1}\">{0}</gradient>", eqpIcon, GameMgr.rarityGrd[Rarity]);
         }
 
         return eqpIcon;
@@ -412,7 +409,7 @@ public class EqpAttr
     }
     public int getPrice()
     {
-        float price = (float)this.basePrice;
+        float price = this.basePrice;
         float addPrice = 0.0f;
 
         addPrice += price * this.cLv;
@@ -424,7 +421,7 @@ public class EqpAttr
     }
     public int getMana()
     {
-        float price = (float)this.basePrice;
+        float price = this.basePrice;
         float addPrice = 0.0f;
 
         // Each mod level adds 5% of the base price. With base 100 and modLv 10, the value is 150
