@@ -428,20 +428,20 @@ public class EqpAttr
         // before the mod multipliers.
         addPrice += (price * this.modLv) / 20;
 
-        float resultInt = price + addPrice;
+        float mana = price + addPrice;
 
         // extra value for the number of mod
-        if (this.modList.Count == 1) resultInt *= 1.2f;
-        if (this.modList.Count == 2) resultInt *= 1.6f;
-        if (this.modList.Count == 3) resultInt *= 2.2f;
-        if (this.modList.Count == 4) resultInt *= 3.0f;
-        if (this.modList.Count == 5) resultInt *= 4.0f;
+        if (this.modList.Count == 1) mana *= 1.2f;
+        if (this.modList.Count == 2) mana *= 1.6f;
+        if (this.modList.Count == 3) mana *= 2.2f;
+        if (this.modList.Count == 4) mana *= 3.0f;
+        if (this.modList.Count == 5) mana *= 4.0f;
 
         // A fixed mod multiplies the value by ten on top of the rest.
-        if (HasFixedMod) resultInt *= 10.0f;
+        if (HasFixedMod) mana *= 10.0f;
 
 
-        return Mathf.RoundToInt(resultInt);
+        return Mathf.RoundToInt(mana);
     }
 
     public int getForgeCost()
