@@ -113,8 +113,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 		// Only index 0 gets the bonus; e.g. extraIdleTime 3600 gives 14400 + 3600 = 18000 seconds.
 		if( index == 0 )
 		{
-			int extraIdleTime = SingletonMonoBehaviour<DngnMgr>.Instance.extraIdleTime;
-			return ( maxIdleTime[0] + extraIdleTime );
+			return ( maxIdleTime[0] + SingletonMonoBehaviour<DngnMgr>.Instance.extraIdleTime );
 		}
 		else
 		{
@@ -327,8 +326,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 
 	private IEnumerator tSaveRxData<T>( int slot, string tag, ReactiveProperty<T> data )
 	{
-		T tempVal = data.Value;
-		ES2.Save( tempVal, saveTags[slot] + "?tag=" + tag );
+		ES2.Save( data.Value, saveTags[slot] + "?tag=" + tag );
 
 		yield return null;
 	}
@@ -369,11 +367,9 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 		// from before the load.
 		data.Clear();
 
-		List<T> loadList = new List<T>();
 		if( ES2.Exists( saveTags[slot] + "?tag=" + tag ) )
 		{
-			loadList = ES2.LoadList<T>( saveTags[slot] + "?tag=" + tag );
-			data.AddRange( loadList );
+			data.AddRange( ES2.LoadList<T>( saveTags[slot] + "?tag=" + tag ) );
 		}
 
 		yield return null;
@@ -512,8 +508,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 		string tag = "timeStamp";
 
 		// In ticks rather than seconds, so that of two saves made within one second the later wins.
-		long timeStamp = DateTime.UtcNow.Ticks;
-		ES2.Save( timeStamp, saveTags[slot] + "?tag=" + tag );
+		ES2.Save( DateTime.UtcNow.Ticks, saveTags[slot] + "?tag=" + tag );
 	}
 
 	/// <summary>
@@ -569,9 +564,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 		// A start time of 0 means no idle time. Result is clamped to the cap, e.g. 20000 s elapsed
 		// at index 1 gives 20000, at index 0 with no bonus 14400.
 		long idleTime = ( idleStartTime[index] > 0 ? crntTime - idleStartTime[index] : 0 );
-		int cIdleTime = ( idleTime > getMaxIdleTime( index ) ? getMaxIdleTime( index ) : (int)idleTime );
-
-		return cIdleTime;
+		return ( idleTime > getMaxIdleTime( index ) ? getMaxIdleTime( index ) : (int)idleTime );
 	}
 
 	public long tSaveIdleStartTime( int index )
@@ -612,8 +605,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 	/// </summary>
 	public void debugIdleStartTime( long rewind )
 	{
-		long crntTime = tGetCrntTime();
-		idleStartTime[0] = crntTime - rewind;
+		idleStartTime[0] = tGetCrntTime() - rewind;
 		tSaveCommonData<long>( settingSaveTag, "idleTime0", idleStartTime[0] );
 	}
 
@@ -646,11 +638,9 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 	{
 		data.Clear();
 
-		List<T> loadList = new List<T>();
 		if( ES2.Exists( fileName + "?tag=" + tag ) )
 		{
-			loadList = ES2.LoadList<T>( fileName + "?tag=" + tag );
-			data.AddRange( loadList );
+			data.AddRange( ES2.LoadList<T>( fileName + "?tag=" + tag ) );
 		}
 	}
 
@@ -664,11 +654,9 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 		for( int i = 0; i < saveTags.Length; i++ )
 		{
 			logStr += "slot" + i + " : ";
-			T loadData;
 			if( ES2.Exists( saveTags[i] + "?tag=" + tag ) )
 			{
-				loadData = ES2.Load<T>( saveTags[i] + "?tag=" + tag );
-				logStr += loadData;
+				logStr += ES2.Load<T>( saveTags[i] + "?tag=" + tag );
 			}
 			else
 			{
