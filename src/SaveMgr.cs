@@ -543,17 +543,17 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 
 		// Reads through tLoadCommonData only after the Exists check; when the entry is missing, it
 		// is created as the current time and saved.
-		long idleStartTime = 0;
+		long startTime = 0;
 		if( ES2.Exists( settingSaveTag + "?tag=" + tag ) )
 		{
-			tLoadCommonData<long>( settingSaveTag, tag, out idleStartTime, 0 );
+			tLoadCommonData<long>( settingSaveTag, tag, out startTime, 0 );
 		}
 		else
 		{
-			idleStartTime = tSaveIdleStartTime( index );
+			startTime = tSaveIdleStartTime( index );
 		}
 
-		return idleStartTime;
+		return startTime;
 	}
 
 	/// <returns>IdleTime[sec]</returns>
@@ -563,8 +563,8 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 
 		// A start time of 0 means no idle time. Result is clamped to the cap, e.g. 20000 s elapsed
 		// at index 1 gives 20000, at index 0 with no bonus 14400.
-		long idleTime = ( idleStartTime[index] > 0 ? crntTime - idleStartTime[index] : 0 );
-		return ( idleTime > getMaxIdleTime( index ) ? getMaxIdleTime( index ) : (int)idleTime );
+		long elapsedTime = ( idleStartTime[index] > 0 ? crntTime - idleStartTime[index] : 0 );
+		return ( elapsedTime > getMaxIdleTime( index ) ? getMaxIdleTime( index ) : (int)elapsedTime );
 	}
 
 	public long tSaveIdleStartTime( int index )
