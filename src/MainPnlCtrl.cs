@@ -241,10 +241,10 @@ public class MainPnlCtrl : MonoBehaviour
         if (!SingletonMonoBehaviour<GameMgr>.Instance.canGetIdleReward()) return;
 
         // 報酬の残りカウントを取得
-        int _timeRemain = SingletonMonoBehaviour<SaveMgr>.Instance.tGetIdleTime(index);
+        int _elapsedTime = SingletonMonoBehaviour<SaveMgr>.Instance.tGetIdleTime(index);
         // Positive means still cooling down and the claim costs gems; zero or below means it is
         // free.
-        int _rewardCountRemain = PlayerMgr.rewardCount[index] - _timeRemain;
+        int _rewardCountRemain = PlayerMgr.rewardCount[index] - _elapsedTime;
 
         bool isRewarded = false;
 
@@ -286,7 +286,7 @@ public class MainPnlCtrl : MonoBehaviour
 
         switch (index)
         {
-            case 1:
+            case (int)IdleType.RareEqp:
                 if (SingletonMonoBehaviour<PlayerMgr>.Instance.InvIsFull)
                 {
                     SingletonMonoBehaviour<ViewMgr>.Instance.showAlartMsg(SingletonMonoBehaviour<GameMgr>.Instance.getLang("invIsFull"), 2f);
@@ -317,7 +317,7 @@ public class MainPnlCtrl : MonoBehaviour
                     SingletonMonoBehaviour<ViewMgr>.Instance.rareLootPnl.setPnl(_eqpStr);
                 }
                 break;
-            case 2:
+            case (int)IdleType.FoE:
                 FoEType _foeType = SingletonMonoBehaviour<DngnMgr>.Instance.createRandomFOE();
                 // None means no space for a foe, which counts as not rewarded.
                 if (_foeType != FoEType.None)
@@ -331,7 +331,7 @@ public class MainPnlCtrl : MonoBehaviour
                     isRewarded = false;
                 }
                 break;
-            case 3:
+            case (int)IdleType.Mat:
                 int[] _matList = new int[System.Enum.GetNames(typeof(MatType)).Length];
                 // 24 single draws, where the upper bound depends on the dungeon: for dungeon ID 5
                 // the bound is 5/2+1 = 3, so materials 0 to 2.
@@ -409,11 +409,9 @@ public class MainPnlCtrl : MonoBehaviour
     public void updateVideoAdTMP()
     {
         // 報酬ごとのカウントを取得
-        int _AD_Cnt = SingletonMonoBehaviour<SaveMgr>.Instance.tGetIdleTime(4);
+        int _AD_Cnt = SingletonMonoBehaviour<SaveMgr>.Instance.tGetIdleTime((int)IdleType.VideoAd);
         // 残り時間カウント
-        int _AD_time = PlayerMgr.rewardCount[4] - _AD_Cnt;
-        string btnStateStr = string.Empty;
-        string detailStr = string.Empty;
+        int _AD_time = PlayerMgr.rewardCount[(int)IdleType.VideoAd] - _AD_Cnt;
         // 0になったら
         if (_AD_time <= 0)
         {
@@ -437,9 +435,9 @@ public class MainPnlCtrl : MonoBehaviour
     // 動画広告の残り時間チェック
     public bool checkVideoAd()
     {
-        int _AD_Cnt = SingletonMonoBehaviour<SaveMgr>.Instance.tGetIdleTime(4);
+        int _AD_Cnt = SingletonMonoBehaviour<SaveMgr>.Instance.tGetIdleTime((int)IdleType.VideoAd);
         // 残り時間カウント
-        int _AD_time = PlayerMgr.rewardCount[4] - _AD_Cnt;
+        int _AD_time = PlayerMgr.rewardCount[(int)IdleType.VideoAd] - _AD_Cnt;
         return _AD_time <= 0;
     }
 
