@@ -205,8 +205,7 @@ public class CharPnlCtrl : MonoBehaviour
             {
                 if (PlayerMgr.Instance.mCrntChar.checkSklPoint(10))
                 {
-                    bool checkRst = PlayerMgr.Instance.addPSklToChar();
-                    if (checkRst)
+                    if (PlayerMgr.Instance.addPSklToChar())
                     {
                         PlayerMgr.Instance.mCrntChar.cnsmSklPoint(10);
                         updateStatsInfoPnl();
@@ -327,7 +326,7 @@ public class CharPnlCtrl : MonoBehaviour
         {
             // Battle stats begin at MainStatsType value 7, after the basic stats, so
             // basicStatsList should hold no more than 7 entries or the two groups will overlap.
-            MainStatsType type = GameMgr.tIntToEnum<MainStatsType>(i + 7);
+            MainStatsType type = GameMgr.tIntToEnum<MainStatsType>(i + (int)MainStatsType.MHP);
             battleStatsList[i].setView(PlayerMgr.Instance.tGetStatsStr(type.ToString()), PlayerMgr.Instance.mCrntChar.getStats(type));
         }
 
@@ -341,7 +340,7 @@ public class CharPnlCtrl : MonoBehaviour
         {
             // Resistances begin at SubStatsType value 8, after the weapon mastery entries read
             // from value 0.
-            SubStatsType type = GameMgr.tIntToEnum<SubStatsType>(i + 8);
+            SubStatsType type = GameMgr.tIntToEnum<SubStatsType>(i + (int)SubStatsType.rSlash);
             resistanceStatsList[i].setView(PlayerMgr.Instance.tGetStatsStr(type.ToString()), PlayerMgr.Instance.mCrntChar.getSubStatsStr(type));
         }
 
