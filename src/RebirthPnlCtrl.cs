@@ -89,7 +89,7 @@ public class RebirthPnlCtrl : MonoBehaviour
 	List<PlayerMgr.RebirthData> rebirthList = new List<PlayerMgr.RebirthData>();
 	public List<int> inheritList = new List<int>();
 
-	PlayerMgr.RebirthData crntClassID;
+	PlayerMgr.RebirthData crntRebirthData;
 	Google2u.ClassDataRow crntCDR;
 
 	public int[] crntBalance = new int[3];
@@ -296,10 +296,10 @@ public class RebirthPnlCtrl : MonoBehaviour
 		return resultList;
 	}
 
-	public void showClassDetailPnl(PlayerMgr.RebirthData cid)
+	public void showClassDetailPnl(PlayerMgr.RebirthData rebirthData)
 	{
-		crntClassID = cid;
-		crntCDR = Google2u.ClassData.Instance.GetRow(cid.classID.ToString());
+		crntRebirthData = rebirthData;
+		crntCDR = Google2u.ClassData.Instance.GetRow(rebirthData.classID.ToString());
 
 		string str = crntCDR._name[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()] + "\n";
 		str += getPotentialStr(crntCDR);
@@ -331,7 +331,7 @@ public class RebirthPnlCtrl : MonoBehaviour
 
 		for (int i = 0; i < cdr._growthRate.Count; i++)
 		{
-			MainStatsType a = GameMgr.tIntToEnum<MainStatsType>(i);
+			MainStatsType mst = GameMgr.tIntToEnum<MainStatsType>(i);
 
 			if (i != 0)
 				str += "\n";
@@ -343,7 +343,7 @@ public class RebirthPnlCtrl : MonoBehaviour
 				rateStr += "<sprite=31>";
 			}
 
-			str += string.Format("<style=Label>{0}</style> {1}", SingletonMonoBehaviour<PlayerMgr>.Instance.tGetStatsStr(a.ToString()), rateStr);
+			str += string.Format("<style=Label>{0}</style> {1}", SingletonMonoBehaviour<PlayerMgr>.Instance.tGetStatsStr(mst.ToString()), rateStr);
 		}
 
 		return str;
@@ -373,9 +373,7 @@ public class RebirthPnlCtrl : MonoBehaviour
 	{
 		int max = Mathf.Min(SingletonMonoBehaviour<PlayerMgr>.Instance.mCrntChar.crntLv / 10, 8);
 
-		string str = string.Format("{0}\n{1}/{2}", SingletonMonoBehaviour<GameMgr>.Instance.getLang("chooseSkl"), inheritList.Count, max);
-
-		inheritDesTMP.SetText(str);
+		inheritDesTMP.SetText(string.Format("{0}\n{1}/{2}", SingletonMonoBehaviour<GameMgr>.Instance.getLang("chooseSkl"), inheritList.Count, max));
 	}
 
 	//인덱스에 해당하는 보유스킬을 상속처리 체크
@@ -493,7 +491,7 @@ public class RebirthPnlCtrl : MonoBehaviour
 
 	public void doRebirth()
 	{
-		SingletonMonoBehaviour<PlayerMgr>.Instance.mCrntChar.doRebirth(crntClassID.classID, inheritList, newBalance);
+		SingletonMonoBehaviour<PlayerMgr>.Instance.mCrntChar.doRebirth(crntRebirthData.classID, inheritList, newBalance);
 		SingletonMonoBehaviour<ViewMgr>.Instance.showAlartMsg(SingletonMonoBehaviour<GameMgr>.Instance.getLang("rebirthDone"), 0.1f);
 
 		SingletonMonoBehaviour<ViewMgr>.Instance.showCharSelPnl(CharSelMode.Rebirth);
