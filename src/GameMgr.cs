@@ -335,8 +335,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
 
     public string tCreateGUID()
     {
-        string guidStr = System.Guid.NewGuid().ToString();
-        return guidStr;
+        return System.Guid.NewGuid().ToString();
     }
 
     public static int tWeightedIndex(List<float> probs, int offset = 0)
@@ -400,8 +399,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
         {
             tmpStr += " {2}s";
         }
-        string str = string.Format(tmpStr, time/3600, ((time%3600)/60).ToString("00"), ((time%3600)%60).ToString("00"));
-        return str;
+        return string.Format(tmpStr, time/3600, ((time%3600)/60).ToString("00"), ((time%3600)%60).ToString("00"));
     }
 
     //parentにあるコンポーネントを全て配列に格納
