@@ -308,11 +308,11 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
     }
 
     //int型データの足し算の結果を制限する
-    public static int tSumInt(int val1, int val2)
+    public static int tSumInt(int num, int addNum)
     {
         try
         {
-            return checked(val1 + val2);
+            return checked(num + addNum);
         }
         catch
         {
@@ -321,11 +321,11 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
     }
 
     //long型データの足し算の結果を制限する
-    public static long tSumLong(long val1, long val2)
+    public static long tSumLong(long num, long addNum)
     {
         try
         {
-            return checked(val1 + val2);
+            return checked(num + addNum);
         }
         catch
         {
@@ -443,20 +443,20 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
     // インターネットに接続できるか確認. Wi-Fi, 3G/4G(LTE), Edge(2G), Offlineの４つから返される
     public bool tCheckInternet()
     {
-        bool isCheck = false;
+        bool isConnected = false;
         switch (Application.internetReachability)
         {
             case NetworkReachability.NotReachable:
-                isCheck =  false;
+                isConnected =  false;
                 break;
             case NetworkReachability.ReachableViaCarrierDataNetwork:
-                isCheck = true;
+                isConnected = true;
                 break;
             case NetworkReachability.ReachableViaLocalAreaNetwork:
-                isCheck = true;
+                isConnected = true;
                 break;
         }
-        return isCheck;
+        return isConnected;
     }
 }
 
