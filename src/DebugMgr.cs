@@ -51,11 +51,11 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
       TestBtnParent.alpha = (testIsOn ? 1.0f : 0.0f);
       TestBtnParent.blocksRaycasts = testIsOn;
     });
-    for(int side = 0; side < debugBtns.Count; side++)
+    for(int i = 0; i < debugBtns.Count; i++)
     {
       // Copies the loop index so each subscribed lambda captures its own slot rather than the
       // final loop value.
-      var temp = side;
+      var temp = i;
       if(temp < debugActions.Count){
         // The button label is the bound method's name, so renaming a method renames its button.
         debugBtns[temp].setBtn(debugActions[temp].Method.Name);
@@ -65,9 +65,9 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
         debugBtns[temp].setBtn(string.Empty);
       }
     }
-    for(int side = 0; side < testBtns.Count; side++)
+    for(int i = 0; i < testBtns.Count; i++)
     {
-      var temp = side;
+      var temp = i;
       if(temp < testActions.Count){
         testBtns[temp].setBtn(testActions[temp].Method.Name);
         testBtns[temp].OnClick.Subscribe(_ => testActions[temp]());
@@ -95,11 +95,11 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
 
   public void addChar()
   {
-    int pt = PlayerMgr.Instance.charList.Count;
-    if(pt >= 6) return;
+    int charNum = PlayerMgr.Instance.charList.Count;
+    if(charNum >= 6) return;
     // Fills the roster up to six, e.g. 4 existing characters adds 2; six or more does nothing.
-    int iR = 6 - pt;
-    for(int i = 0;i < iR;i++){
+    int addNum = 6 - charNum;
+    for(int i = 0;i < addNum;i++){
       CharAttr ch = PlayerMgr.Instance.createNewChar();
       PlayerMgr.Instance.charList.Add(ch);
       // mCrntPos is set to the loop counter, starting at 0, not to the new character's list index.
@@ -227,8 +227,7 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
       PlayerMgr.Instance.charList[i].aSklList.Clear();
       for(int j = 0;j < PlayerMgr.Instance.charList[i].classLv.Length;j++)
       {
-        ClassID tClas = GameMgr.tIntToEnum<ClassID>(j);
-        PlayerMgr.Instance.charList[i].doRebirth(tClas,new List<int>(),5);
+        PlayerMgr.Instance.charList[i].doRebirth(GameMgr.tIntToEnum<ClassID>(j),new List<int>(),5);
       }
     }
   }
