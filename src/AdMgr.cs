@@ -54,8 +54,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr> {
 	/// attached before the first LoadAd so an early failure still triggers the retry.
 	/// </summary>
 	void Start() {
-		var appid = Admob_AND_AppID;
-		MobileAds.Initialize(appid);
+		MobileAds.Initialize(Admob_AND_AppID);
 		AdmobRequestBanner();
 		AdmobRequestInterstitial();
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
@@ -70,8 +69,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr> {
 
 	#region Admob Video
 	private void AdmobRequestVideo() {
-		var id = Admob_AND_Video;
-		rewardBasedVideo.LoadAd(tCreateAdmobAdRequest(), id);
+		rewardBasedVideo.LoadAd(tCreateAdmobAdRequest(), Admob_AND_Video);
 	}
 
 	/// <summary>
@@ -79,7 +77,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr> {
 	/// The subscription is not kept, so it cannot be cancelled.
 	/// </summary>
 	public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
-		var d = Observable.Timer(TimeSpan.FromSeconds(30)).Subscribe(_ => {
+		Observable.Timer(TimeSpan.FromSeconds(30)).Subscribe(_ => {
 			if (tCheckInternet()) {
 				AdmobRequestVideo();
 			} else {
@@ -115,8 +113,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr> {
 
 	#region Admob Banner
 	private void AdmobRequestBanner() {
-		var id = Admob_AND_Banner;
-		bannerView = new BannerView(id, AdSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(Admob_AND_Banner, AdSize.Banner, AdPosition.Bottom);
 		// Create an empty ad request.
 		bannerView.LoadAd(tCreateAdmobAdRequest());
 	}
@@ -137,8 +134,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr> {
 	/// are attached before LoadAd.
 	/// </summary>
 	public void AdmobRequestInterstitial() {
-		var id = Admob_AND_Interstitial;
-		interstitialAd = new InterstitialAd(id);
+		interstitialAd = new InterstitialAd(Admob_AND_Interstitial);
 		// Called when an ad request failed to load.
 		interstitialAd.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
 		// Called when the ad is closed.
