@@ -259,19 +259,19 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr> {
 	/// Any reachability other than NotReachable counts as online.
 	/// </summary>
 	private bool tCheckInternet() {
-		var crnt = false;
+		var isConnected = false;
 		switch (Application.internetReachability) {
 			case NetworkReachability.NotReachable:
-				crnt = false;
+				isConnected = false;
 				break;
 			case NetworkReachability.ReachableViaCarrierDataNetwork:
-				crnt = true;
+				isConnected = true;
 				break;
 			case NetworkReachability.ReachableViaLocalAreaNetwork:
-				crnt = true;
+				isConnected = true;
 				break;
 		}
-		return crnt;
+		return isConnected;
 	}
 	#endregion
 }
