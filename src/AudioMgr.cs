@@ -121,7 +121,7 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr> {
     }
 
     public void requestBtnClick() {
-        requestSfx(0);
+        requestSfx(SfxType.BtnClick);
     }
 
     /// <summary>
@@ -170,7 +170,7 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr> {
     public void saveSfxVol()
     {
         SingletonMonoBehaviour<SaveMgr>.Instance.saveVolumeSetting();
-        requestSfx(0);
+        requestSfx(SfxType.BtnClick);
     }
 
     public void setSliders()
