@@ -146,15 +146,15 @@ public class HirePnlCtrl : MonoBehaviour
 
             for (int i = 0; i < pSklBtns.Count; i++)
             {
-                string tempStr = string.Empty;
-                string tempStr2 = "<#888>---";
+                string sklID = string.Empty;
+                string sklName = "<#888>---";
                 // Slots beyond the candidate's skills show a grey dash with an empty id.
                 if (i < tempCharList[crntCharIndex].pSklList.Count)
                 {
-                    tempStr = tempCharList[crntCharIndex].pSklList[i].sklUID;
-                    tempStr2 = tempCharList[crntCharIndex].pSklList[i].getSklName();
+                    sklID = tempCharList[crntCharIndex].pSklList[i].sklUID;
+                    sklName = tempCharList[crntCharIndex].pSklList[i].getSklName();
                 }
-                pSklBtns[i].setBtn(tempStr, tempStr2);
+                pSklBtns[i].setBtn(sklID, sklName);
             }
             hireTMP.SetText(string.Format("<sprite=16>{0}\n{1}", SingletonMonoBehaviour<PlayerMgr>.Instance.getCharHireCost().ToString("N0"), SingletonMonoBehaviour<GameMgr>.Instance.getLang("doHire")));
             // Refreshed here too because hire and reroll costs may change after a hire.
