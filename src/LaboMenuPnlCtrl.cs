@@ -39,9 +39,7 @@ public class LaboMenuPnlCtrl : MonoBehaviour
                 {
                     // changeDifficulty returning false is reported as "locked"; only success
                     // refreshes the panel and saves.
-                    bool complete = SingletonMonoBehaviour<DngnMgr>.Instance.changeDifficulty(temp);
-
-                    if(complete)
+                    if(SingletonMonoBehaviour<DngnMgr>.Instance.changeDifficulty(temp))
                     {
                         SingletonMonoBehaviour<ViewMgr>.Instance.showAlartMsg(SingletonMonoBehaviour<GameMgr>.Instance.getLang("diffChanged"), 0.5f);
                         updateLaboPnl();
@@ -157,9 +155,9 @@ public class LaboMenuPnlCtrl : MonoBehaviour
 
         // When upgradable, the text shows "name, newline, current > next". At the cap the next
         // value is dropped, the cost becomes a grey "Max", and the button is disabled.
-        string upgradableFormat = "<gradient=MainGold>{0}</gradient>\n{1}";
-        string insert = upgradableFormat + " <#0c0>> {2}";
-        string formatStr = canUpgrade? insert : upgradableFormat;
+        string baseFormat = "<gradient=MainGold>{0}</gradient>\n{1}";
+        string upgradableFormat = baseFormat + " <#0c0>> {2}";
+        string formatStr = canUpgrade? upgradableFormat : baseFormat;
         string tempStr = canUpgrade ? cost : "<#666>Max";
 
         laboViews[index].setView(string.Format(formatStr, laboName, crnt, next), tempStr, !canUpgrade);
