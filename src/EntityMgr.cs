@@ -106,9 +106,7 @@ public class EntityMgr : SingletonMonoBehaviour<EntityMgr>
     //獲得した対象の座標からUGUI座標を算出(対象がScreenSpace - Overlayの場合)
     public Vector3 getUguiPosOnTargetWhenOverlay(Vector3 targetPos, Vector3 offset)
     {
-        Vector3 vec;
-        vec = RectTransformUtility.WorldToScreenPoint(Camera.main, targetPos + offset);
-        return vec;
+        return RectTransformUtility.WorldToScreenPoint(Camera.main, targetPos + offset);
     }
 
     //獲得した対象の座標からUGUI座標を算出(対象がScreenSpace - Cameraの場合)
