@@ -95,10 +95,9 @@ public class EnemyViewCtrl : MonoBehaviour, IPointerClickHandler
         else
         {
             enemyImg.color = Color.red;
-            Color tempC = new Color32(255, 0, 0, 0);
             // Fades from red to transparent red over 0.8 s, then swaps in the empty sprite and
             // restores white so the slot is reusable.
-            enemyImg.DOColor(tempC, 0.8f).OnComplete(() =>
+            enemyImg.DOColor(new Color32(255, 0, 0, 0), 0.8f).OnComplete(() =>
             {
                 enemyImg.sprite = SingletonMonoBehaviour<DBMgr>.Instance.emptySpr;
                 enemyImg.color = Color.white;
