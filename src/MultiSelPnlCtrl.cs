@@ -32,9 +32,7 @@ public class MultiSelPnlCtrl : MonoBehaviour
     {
         for (int i = 0; i < typeTgls.Count; i++)
         {
-            int temp = i;
-
-            typeTgls[temp].OnValueChangedAsObservable().Subscribe(x =>
+            typeTgls[i].OnValueChangedAsObservable().Subscribe(x =>
             {
                 updatePreview();
             });
