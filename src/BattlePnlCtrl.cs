@@ -226,19 +226,18 @@ public class BattlePnlCtrl : MonoBehaviour {
 
 	public Sequence playerFlashSeq;
 	void doPlayerFlash(int pos, float duration) {
-		// Despite the name this is a quarter: three intervals take 0.75 of duration, with the
-		// final colour reset at 0.75.
-		float durHalf = duration * 0.25f;
+		// Three intervals take 0.75 of duration, with the final colour reset at 0.75.
+		float durQuarter = duration * 0.25f;
 		// Completing the old flash first runs its last callback, so the previous slot gets its
 		// colour back before a new flash starts.
 		playerFlashSeq?.Kill(true);
 		playerFlashSeq = DOTween.Sequence()
 			.AppendCallback(() => changePlayerCol(pos, Vector3.one * 0.5f))
-			.AppendInterval(durHalf)
+			.AppendInterval(durQuarter)
 			.AppendCallback(() => changePlayerCol(pos, Vector3.zero))
-			.AppendInterval(durHalf)
+			.AppendInterval(durQuarter)
 			.AppendCallback(() => changePlayerCol(pos, Vector3.one * 0.5f))
-			.AppendInterval(durHalf)
+			.AppendInterval(durQuarter)
 			.AppendCallback(() => changePlayerCol(pos, Vector3.zero))
 			.OnComplete(()=> {
 			});
@@ -247,15 +246,15 @@ public class BattlePnlCtrl : MonoBehaviour {
 
 	public Sequence enemyFlashSeq;
 	void doEnemyFlash(int pos, float duration) {
-		float durHalf = duration * 0.25f;
+		float durQuarter = duration * 0.25f;
 		enemyFlashSeq?.Kill(true);
 		enemyFlashSeq = DOTween.Sequence()
 			.AppendCallback(() => changeEnemyCol(pos, Vector3.one * 0.5f))
-			.AppendInterval(durHalf)
+			.AppendInterval(durQuarter)
 			.AppendCallback(() => changeEnemyCol(pos, Vector3.zero))
-			.AppendInterval(durHalf)
+			.AppendInterval(durQuarter)
 			.AppendCallback(() => changeEnemyCol(pos, Vector3.one * 0.5f))
-			.AppendInterval(durHalf)
+			.AppendInterval(durQuarter)
 			.AppendCallback(() => changeEnemyCol(pos, Vector3.zero))
 			.OnComplete(()=> {
 			});
