@@ -86,7 +86,7 @@ public class BattleBtnCtrl : MonoBehaviour, IPointerClickHandler {
 			statsBar.setCrntVal(crntCA.chp, true);
 			statsBar.setInfo(crntCA.chp.ToString());
 			// The dark overlay shows while a skill is already queued.
-			darkPnl.SetActive(crntCA.nextSkl > 0);
+			darkPnl.SetActive(crntCA.HasNextSkl);
 		} else {
 			statsBar.setCrntVal(crntCA.chp, true);
 			statsBar.setInfo("<#888>Dead");
