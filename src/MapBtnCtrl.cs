@@ -43,11 +43,11 @@ public class MapBtnCtrl : MonoBehaviour, IPointerClickHandler, IPointerEnterHand
             enemyImg.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getAssetSpr(SingletonMonoBehaviour<DngnMgr>.Instance.getFoESprID(foeType));
             enemyImg.gameObject.SetActive(hasEnemy);
             shadowImg.gameObject.SetActive(hasEnemy);
-            string _TMP = string.Empty;
+            string flgStr = string.Empty;
             // Shows one mark per unlock level, at most 3: a flag of 2 draws two marks and a flag
             // of 5 draws three.
-            for (int i = 0; i < 3; i++) { if (i < unlockFlg) _TMP += "<sprite=31>"; }
-            flgTMP.SetText(_TMP);
+            for (int i = 0; i < 3; i++) { if (i < unlockFlg) flgStr += "<sprite=31>"; }
+            flgTMP.SetText(flgStr);
             gameObject.SetActive(true);
         }
     }
