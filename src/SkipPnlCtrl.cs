@@ -25,11 +25,9 @@ public class SkipPnlCtrl : MonoBehaviour
     {
 		for(int i = 0; i < skipBtns.Count; i++)
 		{
-			int temp = i;
-
 			int skipHour = (int)Mathf.Pow(2, i);
 
-			skipBtns[temp].OnClick.Subscribe(x =>
+			skipBtns[i].OnClick.Subscribe(x =>
 			{
 				if(SingletonMonoBehaviour<PlayerMgr>.Instance.cnsmStone(skipHour, true))
 				{
@@ -39,7 +37,7 @@ public class SkipPnlCtrl : MonoBehaviour
 				}
 			});
 
-			skipBtns[temp].setBtn(string.Format("{0}{1} <sprite=17>{0}", skipHour, SingletonMonoBehaviour<GameMgr>.Instance.getLang("hour")));
+			skipBtns[i].setBtn(string.Format("{0}{1} <sprite=17>{0}", skipHour, SingletonMonoBehaviour<GameMgr>.Instance.getLang("hour")));
 		}
 
 		msgTMP.SetText(SingletonMonoBehaviour<GameMgr>.Instance.getLang("advanceExploration"));
