@@ -36,16 +36,15 @@ public class LayoutObj : MonoBehaviour
          thisChild.Add(child.GetComponent<Transform>());
       }
 
-      float clmIndex = 0f;
       float rowIndex = 0f;
+      float clmIndex = 0f;
       for (int i = 0; i < thisChild.Count; i++)
       {
-         // clmIndex holds the row and rowIndex the column. With 3 columns, child 4 gives 1 and 1,
-         // so pos = (1,0,1)*coef + offset.
-         clmIndex = i/columnNum;
-         rowIndex = i%columnNum;
+         // With 3 columns, child 4 gives row 1 and column 1, so pos = (1,0,1)*coef + offset.
+         rowIndex = i/columnNum;
+         clmIndex = i%columnNum;
 
-         Vector3 pos = nextClmPos*rowIndex + nextRowPos*clmIndex;
+         Vector3 pos = nextClmPos*clmIndex + nextRowPos*rowIndex;
          pos *= coef;
          thisChild[i].localPosition = pos + offset;
       }
