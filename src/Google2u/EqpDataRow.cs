@@ -54,7 +54,7 @@ namespace Google2u
         public int _maxForgeLv;
         #endregion
 
-        private static Dictionary<string, int> mk = null;
+        private static Dictionary<string, int> columnLookup = null;
         /// <summary>
         /// Any null argument other than __ID makes Trim or Split throw a NullReferenceException, so
         /// the caller must pass an empty string for a blank cell. __ID is never read or stored.
@@ -75,16 +75,16 @@ namespace Google2u
             _matQty = new List<int>();
             // InvariantCulture keeps parsing the same whatever the device locale is. If a scalar
             // fails to parse, it is only logged and the field stays at its default of 0.
-            if (int.TryParse(__index, NumberStyles.Any, CultureInfo.InvariantCulture, out var _0)){
-                _index = (_0);
+            if (int.TryParse(__index, NumberStyles.Any, CultureInfo.InvariantCulture, out var index)){
+                _index = index;
             }else{
                 Debug.LogError($"Failed To Convert _index string: {__index} to int");
             }
             // String columns are trimmed, so cells that differ only in surrounding spaces compare
             // equal.
             _eqpID = __eqpID.Trim();
-            if (int.TryParse(__sprID, NumberStyles.Any, CultureInfo.InvariantCulture, out var _1)){
-                _sprID = (_1);
+            if (int.TryParse(__sprID, NumberStyles.Any, CultureInfo.InvariantCulture, out var sprID)){
+                _sprID = sprID;
             }else{
                 Debug.LogError($"Failed To Convert _sprID string: {__sprID} to int");
             }
@@ -101,8 +101,8 @@ namespace Google2u
             {
                 _des.Add(_des_Array[i].Trim());
             }
-            if (int.TryParse(__basePrice, NumberStyles.Any, CultureInfo.InvariantCulture, out var _6)){
-                _basePrice = (_6);
+            if (int.TryParse(__basePrice, NumberStyles.Any, CultureInfo.InvariantCulture, out var basePrice)){
+                _basePrice = basePrice;
             }else{
                 Debug.LogError($"Failed To Convert _basePrice string: {__basePrice} to int");
             }
@@ -126,8 +126,8 @@ namespace Google2u
             {
                 // Numeric pieces are not trimmed. NumberStyles.Any still accepts surrounding
                 // whitespace and a sign, so " 12" parses as 12.
-                if (int.TryParse(_reqVal_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var _14)){
-                    _reqVal.Add(_14);
+                if (int.TryParse(_reqVal_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var reqVal)){
+                    _reqVal.Add(reqVal);
                 }else{
                     // A bad list entry is stored as 0 instead of being skipped, so values keep
                     // their positions. For example, "5,x,7" gives [5,0,7], and item 2 still lines
@@ -144,8 +144,8 @@ namespace Google2u
             string[] _statsVal_Array = __statsVal.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < _statsVal_Array.Length; i++)
             {
-                if (int.TryParse(_statsVal_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var _16)){
-                    _statsVal.Add(_16);
+                if (int.TryParse(_statsVal_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var statsVal)){
+                    _statsVal.Add(statsVal);
                 }else{
                     _statsVal.Add(0);
                     Debug.LogError($"Failed To Convert _statsVal string: {_statsVal_Array[i]} to int");
@@ -159,8 +159,8 @@ namespace Google2u
             string[] _modVal_Array = __modVal.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < _modVal_Array.Length; i++)
             {
-                if (int.TryParse(_modVal_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var _23)){
-                    _modVal.Add(_23);
+                if (int.TryParse(_modVal_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var modVal)){
+                    _modVal.Add(modVal);
                 }else{
                     _modVal.Add(0);
                     Debug.LogError($"Failed To Convert _modVal string: {_modVal_Array[i]} to int");
@@ -169,8 +169,8 @@ namespace Google2u
             string[] _matType_Array = __matType.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < _matType_Array.Length; i++)
             {
-                if (int.TryParse(_matType_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var _25)){
-                    _matType.Add(_25);
+                if (int.TryParse(_matType_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var matType)){
+                    _matType.Add(matType);
                 }else{
                     _matType.Add(0);
                     Debug.LogError($"Failed To Convert _matType string: {_matType_Array[i]} to int");
@@ -179,25 +179,25 @@ namespace Google2u
             string[] _matQty_Array = __matQty.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < _matQty_Array.Length; i++)
             {
-                if (int.TryParse(_matQty_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var _28)){
-                    _matQty.Add(_28);
+                if (int.TryParse(_matQty_Array[i], NumberStyles.Any, CultureInfo.InvariantCulture, out var matQty)){
+                    _matQty.Add(matQty);
                 }else{
                     _matQty.Add(0);
                     Debug.LogError($"Failed To Convert _matQty string: {_matQty_Array[i]} to int");
                 }
             }
-            if (int.TryParse(__invLimit, NumberStyles.Any, CultureInfo.InvariantCulture, out var _29)){
-                _invLimit = (_29);
+            if (int.TryParse(__invLimit, NumberStyles.Any, CultureInfo.InvariantCulture, out var invLimit)){
+                _invLimit = invLimit;
             }else{
                 Debug.LogError($"Failed To Convert _invLimit string: {__invLimit} to int");
             }
-            if (int.TryParse(__craftCost, NumberStyles.Any, CultureInfo.InvariantCulture, out var _30)){
-                _craftCost = (_30);
+            if (int.TryParse(__craftCost, NumberStyles.Any, CultureInfo.InvariantCulture, out var craftCost)){
+                _craftCost = craftCost;
             }else{
                 Debug.LogError($"Failed To Convert _craftCost string: {__craftCost} to int");
             }
-            if (int.TryParse(__maxForgeLv, NumberStyles.Any, CultureInfo.InvariantCulture, out var _31)){
-                _maxForgeLv = (_31);
+            if (int.TryParse(__maxForgeLv, NumberStyles.Any, CultureInfo.InvariantCulture, out var maxForgeLv)){
+                _maxForgeLv = maxForgeLv;
             }else{
                 Debug.LogError($"Failed To Convert _maxForgeLv string: {__maxForgeLv} to int");
             }
@@ -227,8 +227,7 @@ namespace Google2u
         /// Any index outside 0 to 23 returns an empty string instead of throwing.
         /// </summary>
         public string GetStringDataByIndex(int index){
-            string _ = string.Empty;
-            _ = index switch
+            return index switch
             {
                 0 => _index.ToString(),
                 1 => _eqpID.ToString(),
@@ -256,7 +255,6 @@ namespace Google2u
                 23 => _maxForgeLv.ToString(),
                 _ => string.Empty
             };
-            return _;
         }
         
         /// <summary>
@@ -264,8 +262,7 @@ namespace Google2u
         /// leading underscore. An unknown name returns an empty string.
         /// </summary>
         public string GetStringData(string colID){
-            string _ = string.Empty;
-            _ = colID switch
+            return colID switch
             {
                 "index" => _index.ToString(),
                 "eqpID" => _eqpID.ToString(),
@@ -293,7 +290,6 @@ namespace Google2u
                 "maxForgeLv" => _maxForgeLv.ToString(),
                 _ => string.Empty
             };
-            return _;
         }
         #endregion
         #region FOR DEBUG
