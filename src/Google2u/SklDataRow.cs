@@ -429,7 +429,7 @@ namespace Google2u
 		/// For example, "_cooldown" and "cooldown" both map to 16. Keep it in step with the switch
 		/// cases above.
 		/// </summary>
-		private static Dictionary<string, int> mm = new Dictionary<string, int>()
+		private static Dictionary<string, int> columnLookup = new Dictionary<string, int>()
 		{{"_sort",0},{"sort",0},{"_uid",1},{"uid",1},{"_name",2},{"name",2},{"_des",3},{"des",3},{"_sprID",4},{"sprID",4},{"_actType",5},{"actType",5},{"_statsType",6},{"statsType",6},{"_rangeType",7},{"rangeType",7},{"_targetType",8},{"targetType",8},{"_addFxType",9},{"addFxType",9},{"_addFxVal",10},{"addFxVal",10},{"_phyType",11},{"phyType",11},{"_elmType",12},{"elmType",12},{"_trigRate",13},{"trigRate",13},{"_hitNum",14},{"hitNum",14},{"_sklVal",15},{"sklVal",15},{"_cooldown",16},{"cooldown",16}};
 	}
 }

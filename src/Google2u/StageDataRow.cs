@@ -21,7 +21,7 @@ namespace Google2u
 		public List<string> _enemy;
 		public List<string> _bossParty;
 		public List<int> _bossPos;
-		private static Dictionary<string, int> mn = new Dictionary<string, int> ();
+		private static Dictionary<string, int> columnLookup = new Dictionary<string, int> ();
 		
 		/// <summary>
 		/// The __ID cell is taken but not stored; the eleven other cells fill the fields below.
