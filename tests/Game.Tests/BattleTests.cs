@@ -2,7 +2,7 @@ using System.Linq;
 using Google2u;
 using Xunit;
 
-/// <summary>Jobs 14-18: choose a stage, battle, the result panel, reward only and difficulty.</summary>
+/// <summary>Jobs: choose a stage, battle, the result panel, reward only and difficulty.</summary>
 public class BattleTests : GameTest
 {
     const string alart = "ViewMgr.alartPnl.msgTMP";
@@ -140,7 +140,7 @@ public class BattleTests : GameTest
         waitResult();
 
         // Stage 4 has two floors: the second is reached before the win.
-        Assert.True(shownSince(m, $"<size=200%>2</size><#888>/2"));
+        Assert.True(shownSince(m, "<size=200%>2</size><#888>/2"));
         Assert.Contains(stage(1, 4)._name[GameMgr.Instance.getLangIndex()], text("BtlResultPnlCtrl.rewardTMP"));
         Assert.Equal(new[] { -1, -1, -1, 0, 1, 0, -1 }, dngn.dngnList[1].stageUnlockFlg.Take(7));
         Assert.Equal(0, dngn.dngnList[0].stageUnlockFlg[0]);
