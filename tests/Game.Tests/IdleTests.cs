@@ -239,8 +239,8 @@ public class IdleTests : GameTest
         Assert.True(ads.VideoAdIsReady);
 
         startGame();
-        Assert.Equal(stones + 1, player.stoneNum[0]);
-        Assert.Equal(shards + 10, player.shardNum);
+        Assert.Equal(stones + PlayerMgr.videoAdStoneNum, player.stoneNum[0]);
+        Assert.Equal(shards + PlayerMgr.videoAdShardNum, player.shardNum);
     }
 
     [Fact]
