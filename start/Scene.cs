@@ -294,8 +294,7 @@ public class Scene
         var m = owner?.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(x => x.Name == name && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length);
         if (m == null) return false;
-        var ps = m.GetParameters();
-        var values = ps.Select((p, i) => i < args.Length ? convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+        var values = m.GetParameters().Select((p, i) => i < args.Length ? convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
         EngineLoop.guard(() => m.Invoke(owner, values));
         return true;
     }

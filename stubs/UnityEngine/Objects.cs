@@ -143,8 +143,7 @@ namespace UnityEngine
             }
             foreach (var child in transform.children)
             {
-                var cc = child.gameObject.cloneTree(map);
-                cc.transform.SetParent(copy.transform);
+                child.gameObject.cloneTree(map).transform.SetParent(copy.transform);
             }
             return copy;
         }
