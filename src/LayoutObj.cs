@@ -36,8 +36,8 @@ public class LayoutObj : MonoBehaviour
          thisChild.Add(child.GetComponent<Transform>());
       }
 
-      float rowIndex = 0f;
       float clmIndex = 0f;
+      float rowIndex = 0f;
       for (int i = 0; i < thisChild.Count; i++)
       {
          // With 3 columns, child 4 gives row 1 and column 1, so pos = (1,0,1)*coef + offset.

@@ -84,7 +84,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
     {
         addFreeStone(videoAdStoneNum);
         addShard(videoAdShardNum);
-        SaveMgr.Instance.tSaveIdleStartTime(4);
+        SaveMgr.Instance.tSaveIdleStartTime((int)IdleType.VideoAd);
         ViewMgr.Instance.showAlartMsg(string.Format("+<sprite=17>{0} <sprite=18>{1}", videoAdStoneNum, videoAdShardNum));
         SaveMgr.Instance.safeSave();
     }

@@ -1,5 +1,5 @@
 //
-//  LangData.cs
+//  LangDataRow.cs
 //  AutoSheetDataGenerator
 //
 namespace Google2u

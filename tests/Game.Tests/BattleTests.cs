@@ -2,7 +2,7 @@ using System.Linq;
 using Google2u;
 using Xunit;
 
-/// <summary>Jobs: choose a stage, battle, the result panel, reward only and difficulty.</summary>
+/// <summary>Choosing a stage, battle, the result panel, reward only and difficulty.</summary>
 public class BattleTests : GameTest
 {
     const string alart = "ViewMgr.alartPnl.msgTMP";

@@ -4,7 +4,7 @@ using System.Linq;
 using Google2u;
 using Xunit;
 
-/// <summary>Character jobs: hire, formation, the character panel, passives, skills, dismissal, rebirth.</summary>
+/// <summary>Characters: hire, formation, the character panel, passives, skills, dismissal, rebirth.</summary>
 public class CharTests : GameTest
 {
     string alert => text("ViewMgr.alartPnl.msgTMP");

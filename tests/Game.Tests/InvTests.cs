@@ -2,7 +2,7 @@ using System.Linq;
 using Google2u;
 using Xunit;
 
-/// <summary>Inventory and equipment jobs, played from the start.</summary>
+/// <summary>Inventory and equipment, played from the start.</summary>
 public class InvTests : GameTest
 {
     /// <summary>A precondition: an item of that EqpData row put in the inventory.</summary>
